@@ -776,7 +776,7 @@ namespace IXSATO_Migration
                     foreach (string file in filesToCopy)
                     {
                         filename = (pathnew.Substring(0, (pathnew.LastIndexOf("\\") + 1)) +
-                            file.Substring(file.LastIndexOf("\\") + 1));
+                            Path.GetFileName(file));
                         File.Copy(file, filename, true);
                     }
 

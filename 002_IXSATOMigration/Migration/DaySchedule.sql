@@ -1,0 +1,1 @@
+INSERT INTO [Day Schedule] (Employee, [Day Julian], Start1, Start2, Start3, Start4, Start5, Start6, Start7, End1, End2, End3, End4, End5, End6, End7) SELECT [NewEmployeeNum], [Day Julian], Start1, Start2, Start3, Start4, Start5, Start6, Start7, End1, End2, End3, End4, End5, End6, End7 FROM [Day Schedule] IN [PreviousDatabase]

@@ -1,0 +1,1 @@
+INSERT INTO [Day Types] ([Dep Number], [Day Type], Description) SELECT [NewDeptNumber], [Day Type], Description FROM [Day Types] IN [PreviousDatabase]

@@ -1,0 +1,1 @@
+INSERT INTO Department ([Department Name]) SELECT [Department Name] FROM Department IN [PreviousDatabase]

@@ -1,0 +1,1 @@
+INSERT INTO [Department Day] ([Dep Number], [Day Julian], [Day Type], Workload, [Budget Hours], [Actual Hours], [Budget Staff], [Actual Staff], Census, Notes) SELECT [NewDeptNumber], [Day Julian], [Day Type], Workload, [Budget Hours], [Actual Hours], [Budget Staff], [Actual Staff], Census, Notes FROM [Department Day] IN [PreviousDatabase]

@@ -1,0 +1,1 @@
+INSERT INTO Employee ([First Name], [Last Name], Email, Assignment, [Labor Type], [Dep Number], Active) SELECT [First Name], [Last Name], Email, Assignment, [Labor Type], [NewDeptNumber], Active FROM Employee IN [PreviousDatabase]
