@@ -152,7 +152,8 @@ namespace ElroRix
                 //Close the memory streams
                 memStreamDecryptedData.Close();
 
-                sOutputString = textConverter.GetString(memStreamDecryptedData.ToArray());
+                // The zero padding of the last block is not part of the text.
+                sOutputString = textConverter.GetString(memStreamDecryptedData.ToArray()).TrimEnd('\0');
 
             }
             catch (Exception excep)

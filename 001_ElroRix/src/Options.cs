@@ -1,0 +1,101 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+
+namespace ElroRix
+{
+    /// <summary>
+    /// Tools > Options: the additional email recipients and the Application row's CopySender,
+    /// ReportPreview and DefaultEmailFormat settings.
+    /// </summary>
+    public partial class Options : Form
+    {
+        public string InstallationDirectory = "";
+        public string ConnectionString = "";
+        public Microsoft.Office.Interop.Outlook.Application OutlookApp;
+        public bool RecipientsHaveChanged;
+
+        public Options()
+        {
+            InitializeComponent();
+        }
+
+        private void Options_Load(object sender, EventArgs e)
+        {
+            DataTable DT = null;
+
+            try
+            {
+                this.emailRecipientsTableAdapter.Connection.ConnectionString = this.ConnectionString;
+                this.applicationTableAdapter.Connection.ConnectionString = this.ConnectionString;
+                this.emailRecipientsTableAdapter.Fill(this.ixsaToDataSet2.EmailRecipients);
+                this.applicationTableAdapter.Fill(this.ixsaToDataSet2.Application);
+
+                DT = new DataTable();
+                DT.Columns.Add("Value", typeof(int));
+                DT.Columns.Add("Display");
+                DT.Rows.Add((int)CopySender.DoNotCopy, "Do not copy the sender");
+                DT.Rows.Add((int)CopySender.CCSender, "CC the sender");
+                DT.Rows.Add((int)CopySender.BCCSender, "BCC the sender");
+                DT.Rows.Add((int)CopySender.ToSenderBCCRecipients, "To the sender, BCC the recipients");
+                this.cmbCopySender.DisplayMember = "Display";
+                this.cmbCopySender.ValueMember = "Value";
+                this.cmbCopySender.DataSource = DT;
+                this.cmbCopySender.DataBindings.Add("SelectedValue", this.applicationBindingSource, "CopySender", true);
+
+                // The HTML body exists only for Outlook, as in EmailReport_Load.
+                DT = new DataTable();
+                DT.Columns.Add("Value", typeof(int));
+                DT.Columns.Add("Display");
+                DT.Rows.Add((int)ExportFormat.PDF, "Adobe PDF Attachment");
+                DT.Rows.Add((int)ExportFormat.Word, "Microsoft Word Attachment");
+                DT.Rows.Add((int)ExportFormat.Excel, "Microsoft Excel Attachment");
+                if (this.OutlookApp != null)
+                {
+                    DT.Rows.Add((int)ExportFormat.HTML, "HTML Email (Body)");
+                }
+                this.cmbEmailFormat.DisplayMember = "Display";
+                this.cmbEmailFormat.ValueMember = "Value";
+                this.cmbEmailFormat.DataSource = DT;
+                this.cmbEmailFormat.DataBindings.Add("SelectedValue", this.applicationBindingSource, "DefaultEmailFormat", true);
+
+                this.chkPreviewFirst.Checked = this.ixsaToDataSet2.Application.Rows[0]["ReportPreview"].ToString() == "1";
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Message: " + ex.Message + "\r\nData:" + ex.Data.ToString());
+            }
+        }
+
+        private void cmdOK_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                this.Validate();
+                this.emailRecipientsBindingSource.EndEdit();
+                this.ixsaToDataSet2.Application.Rows[0]["ReportPreview"] = this.chkPreviewFirst.Checked ? "1" : "0";
+                this.applicationBindingSource.EndEdit();
+
+                this.RecipientsHaveChanged = this.ixsaToDataSet2.EmailRecipients.GetChanges() != null;
+                this.tableAdapterManager.UpdateAll(this.ixsaToDataSet2);
+                this.Close();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Message: " + ex.Message + "\r\nData:" + ex.Data.ToString(), "Options", MessageBoxButtons.OK);
+            }
+        }
+
+        private void cmdCancel_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                this.Close();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Options Cancel", MessageBoxButtons.OK);
+            }
+        }
+    }
+}
