@@ -114,7 +114,8 @@ namespace Tests
                 {
                     if (f.Modal && f.Visible && handled.Add(f))
                     {
-                        seen.Add(f.Text + ": " + Texts(f));
+                        FieldInfo message = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        seen.Add(f.Text + ": " + (message != null ? message.GetValue(f) : Texts(f)));
                         Action a = answer == null ? null : answer(f);
                         f.BeginInvoke(a ?? f.Close);
                     }
@@ -131,6 +132,19 @@ namespace Tests
                 timer.Dispose();
             }
             return seen;
+        }
+
+        /// <summary>Writes every bound control's value to its data source, as leaving each field does.</summary>
+        public static void WriteBindings(Control root)
+        {
+            foreach (Binding b in root.DataBindings)
+            {
+                b.WriteValue();
+            }
+            foreach (Control child in root.Controls)
+            {
+                WriteBindings(child);
+            }
         }
 
         public static IEnumerable<Form> OpenForms()

@@ -1307,10 +1307,11 @@ namespace ElroRix
         {
             try
             {
+                // The recipients follow the selection first, so that Send sees them.
+                SetEmployeeReportRecipients();
+
                 cmdSend.Enabled = IsValidForm();
                 cmdPreview.Enabled = IsPreviewForm();
-
-                SetEmployeeReportRecipients();
             }
             catch (Exception ex)
             {

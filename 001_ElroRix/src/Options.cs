@@ -72,7 +72,13 @@ namespace ElroRix
             try
             {
                 this.Validate();
+                this.dgvRecipients.EndEdit();
                 this.emailRecipientsBindingSource.EndEdit();
+                // The grid's blank new row is not a recipient.
+                foreach (DataRow row in this.ixsaToDataSet2.EmailRecipients.Select("RecipientName IS NULL AND EmailAddress IS NULL"))
+                {
+                    row.Delete();
+                }
                 this.ixsaToDataSet2.Application.Rows[0]["ReportPreview"] = this.chkPreviewFirst.Checked ? "1" : "0";
                 this.applicationBindingSource.EndEdit();
 

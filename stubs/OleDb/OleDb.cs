@@ -145,6 +145,7 @@ namespace System.Data.OleDb
             this.ParameterName = "";
             this.SourceColumn = "";
             this.SourceVersion = DataRowVersion.Current;
+            this.Direction = ParameterDirection.Input;
         }
 
         public OleDbParameter(string name, object value) : this()
@@ -375,7 +376,9 @@ namespace System.Data.OleDb
             SqliteCommand cmd = new SqliteCommand(JetSql.Translate(sql, this.Connection), this.Connection.Sqlite);
             foreach (OleDbParameter p in this.parameters)
             {
-                cmd.Parameters.Add(new SqliteParameter { Value = p.Value ?? DBNull.Value });
+                // Jet's Yes/No is stored as 1 or 0.
+                object value = p.Value is bool ? ((bool)p.Value ? 1 : 0) : p.Value;
+                cmd.Parameters.Add(new SqliteParameter { Value = value ?? DBNull.Value });
             }
             return cmd;
         }
