@@ -1179,6 +1179,11 @@ namespace ElroRix
 
                 if (chkAdditionalRecipients.Checked && clbRecipients.CheckedItems.Count>0)
                 {
+                    // The employee CC list was trimmed above, so the next address needs its separator.
+                    if (CCRecipients.Length > 0)
+                    {
+                        CCRecipients += OutlookApp == null ? "," : ";";
+                    }
                     // Now, create the email string for the recipients
                     foreach (int checkedIndex in this.clbRecipients.CheckedIndices)
                     {

@@ -22,8 +22,9 @@ namespace ElroRix
                 this.Application.Columns.Add(column, typeof(string));
             }
             this.Application.Columns.Add("IsYahooPlus", typeof(bool)).DefaultValue = false;
-            this.Application.Columns.Add("DefaultAccount", typeof(int));
-            this.Application.Columns.Add("DefaultEmailFormat", typeof(int));
+            // Text, as the Value columns of the account and format lists that bind to them.
+            this.Application.Columns.Add("DefaultAccount", typeof(string));
+            this.Application.Columns.Add("DefaultEmailFormat", typeof(string));
             this.Application.Columns.Add("CopySender", typeof(int)).DefaultValue = 0;
             this.Application.Columns.Add("ReportPreview", typeof(string));
 

@@ -45,7 +45,7 @@ namespace ElroRix
 
                 // The HTML body exists only for Outlook, as in EmailReport_Load.
                 DT = new DataTable();
-                DT.Columns.Add("Value", typeof(int));
+                DT.Columns.Add("Value");
                 DT.Columns.Add("Display");
                 DT.Rows.Add((int)ExportFormat.PDF, "Adobe PDF Attachment");
                 DT.Rows.Add((int)ExportFormat.Word, "Microsoft Word Attachment");

@@ -30,6 +30,8 @@ namespace ElroRix
         private string deviceInfo = "";
         private int employeeReportCount;
         private int employeeReportsSent;
+        private bool departmentHasSchedules;
+        private bool employeeLoaded;
 
         /// <summary>
         /// Department report: the DeptxTabUnionJoin rows of the department in Department.SortString's order.
@@ -55,6 +57,8 @@ namespace ElroRix
         public ReportView(ReportType rt, int DepNumber, DateTime StartDate, DateTime EndDate, string Assignments, Microsoft.Office.Interop.Outlook.Application OutlookApp, string ConnectionString, bool IsPreview)
             : this(rt, StartDate, EndDate, Assignments, OutlookApp, ConnectionString)
         {
+            this.departmentHasSchedules = this.Query("SELECT * FROM DepartmentReport WHERE [Dep number]=? AND [Day Julian] BETWEEN ? AND ?",
+                DepNumber, (int)StartDate.ToOADate(), (int)EndDate.ToOADate()).Rows.Count > 0;
         }
 
         /// <summary>
@@ -99,11 +103,12 @@ namespace ElroRix
         }
 
         /// <summary>
-        /// Whether the report has rows.
+        /// Whether the report has rows; for an employee report before any employee is loaded,
+        /// whether the department has schedules between the dates.
         /// </summary>
         public bool ReportHasData
         {
-            get { return this.reportData.Rows.Count > 0; }
+            get { return this.reportType == ReportType.Employee && !this.employeeLoaded ? this.departmentHasSchedules : this.reportData.Rows.Count > 0; }
         }
 
         /// <summary>
@@ -125,6 +130,7 @@ namespace ElroRix
         public void LoadEmployeeReport(Employee emp)
         {
             this.reportData.Reset();
+            this.employeeLoaded = true;
             this.deviceInfo = emp.DeviceInfo ?? "";
             this.reportName = "Employee Report - " + emp.EmployeeFullName;
             this.AddShifts(this.Query("SELECT * FROM [Day Schedule] WHERE Employee=? AND [Day Julian] BETWEEN ? AND ? ORDER BY [Day Julian]",

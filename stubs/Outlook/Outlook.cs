@@ -56,6 +56,8 @@ namespace Microsoft.Office.Interop.Outlook
                 AddAll(message.To, this.To);
                 AddAll(message.CC, this.CC);
                 AddAll(message.Bcc, this.BCC);
+                // A pickup file leaves BCC out of its headers; it is kept for the record.
+                message.Headers.Add("X-Bcc", this.BCC ?? "");
                 message.Subject = this.Subject;
                 message.IsBodyHtml = this.HTMLBody != null;
                 message.Body = this.HTMLBody ?? this.Body;
