@@ -106,6 +106,11 @@ namespace Tests
                 Assert.Contains("Department Report - Surgery " + DateTime.Today.ToString("yyyy-MM-dd") + "." + extension, mail);
                 Assert.Equal(extension == "pdf", mail.Contains("JVBERi0xLjQ"));
             }
+
+            Ui.Get<ComboBox>(form, "cmbReports").SelectedIndex = 2;
+            Ui.Get<ComboBox>(form, "cmbEmployeeRecipients").SelectedIndex = 1;
+            Assert.Empty(Ui.Answering(() => Ui.Click(form, "cmdSend_Click")));
+            Assert.Contains("Bar Chart Report - Surgery", Header(Assert.Single(this.smtp.Take()), "Subject"));
             form.Close();
         }
 
@@ -157,6 +162,28 @@ namespace Tests
             review.Close();
             Assert.Single(Directory.GetFiles(Outbox));
             form.Close();
+        }
+
+        [Fact]
+        public void StartedWithOutlookTheProgramSendsThroughOutlook()
+        {
+            string dir = Ui.Install(11, EmailReportTests.Data);
+            EmailReport started = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                started = Ui.OpenForms().OfType<EmailReport>().FirstOrDefault();
+                if (started != null)
+                {
+                    timer.Stop();
+                    started.Close();
+                }
+            };
+            timer.Start();
+
+            Ui.Call(typeof(EmailReport).Assembly.GetType("ElroRix.Program"), "Main", new object[] { new[] { "/outlook" } });
+
+            Assert.NotNull(started.OutlookApp);
         }
 
         [Theory]

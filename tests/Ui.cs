@@ -81,7 +81,7 @@ namespace Tests
 
         public static object Call(object o, string name, params object[] args)
         {
-            MethodInfo m = o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static);
+            MethodInfo m = (o as Type ?? o.GetType()).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static);
             try
             {
                 return m.Invoke(o, args);
