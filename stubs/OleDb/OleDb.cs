@@ -181,8 +181,7 @@ namespace System.Data.OleDb
 
     public enum OleDbType
     {
-        Empty = 0, SmallInt = 2, Integer = 3, Single = 4, Double = 5, Currency = 6, Date = 7, Boolean = 11,
-        BigInt = 20, WChar = 130, VarWChar = 202, LongVarWChar = 203
+        Empty = 0
     }
 
     public sealed class OleDbParameterCollection : DbParameterCollection
@@ -240,13 +239,9 @@ namespace System.Data.OleDb
             this.CommandType = CommandType.Text;
         }
 
-        public OleDbCommand(string commandText) : this()
+        public OleDbCommand(string commandText, OleDbConnection connection) : this()
         {
-            this.CommandText = commandText;
-        }
-
-        public OleDbCommand(string commandText, OleDbConnection connection) : this(commandText ?? "")
-        {
+            this.CommandText = commandText ?? "";
             this.Connection = connection;
         }
 
@@ -372,8 +367,7 @@ namespace System.Data.OleDb
             {
                 throw new InvalidOperationException("ExecuteReader requires an open and available Connection.");
             }
-            string sql = this.CommandType == CommandType.TableDirect ? "SELECT * FROM [" + this.CommandText + "]" : this.CommandText;
-            SqliteCommand cmd = new SqliteCommand(JetSql.Translate(sql, this.Connection), this.Connection.Sqlite);
+            SqliteCommand cmd = new SqliteCommand(JetSql.Translate(this.CommandText, this.Connection), this.Connection.Sqlite);
             foreach (OleDbParameter p in this.parameters)
             {
                 // Jet's Yes/No is stored as 1 or 0.
@@ -393,11 +387,6 @@ namespace System.Data.OleDb
         public OleDbDataAdapter(OleDbCommand selectCommand)
         {
             this.SelectCommand = selectCommand;
-        }
-
-        public OleDbDataAdapter(string selectCommandText, OleDbConnection connection)
-        {
-            this.SelectCommand = new OleDbCommand(selectCommandText, connection);
         }
     }
 

@@ -94,7 +94,7 @@ namespace dao
 
         public QueryDef this[object Item]
         {
-            get { return new QueryDef(this.db, Item is string ? (string)Item : this.db.ViewNames()[Convert.ToInt32(Item)]); }
+            get { return new QueryDef(this.db, this.db.ViewNames()[Convert.ToInt32(Item)]); }
         }
 
         public void Delete(string Name)
