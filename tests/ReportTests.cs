@@ -17,6 +17,7 @@ namespace Tests
             List<List<string>> reports = new List<List<string>>();
             foreach (Form f in Ui.OpenForms().Where(f => f is ReportView).ToList())
             {
+                Assert.True(f.Visible);
                 DataTable data = Ui.Get<DataTable>(f, "reportData");
                 reports.Add(data.Rows.Cast<DataRow>().Select(r => string.Join("|", columns.Select(c => r[c]))).ToList());
                 f.Close();

@@ -144,6 +144,7 @@ namespace ElroRix
         /// </summary>
         public void Preview()
         {
+            this.reportViewer.LocalReport.DisplayName = this.Subject;
             this.reportViewer.RefreshReport();
             this.Show();
         }

@@ -89,12 +89,26 @@ namespace Microsoft.Reporting.WinForms
             return lines;
         }
 
+        /// <summary>The report as text, each table column padded to its widest value.</summary>
         public string ToText()
         {
-            StringBuilder sb = new StringBuilder();
-            foreach (string[] line in this.Lines())
+            List<string[]> lines = this.Lines();
+            Dictionary<int, int> widths = new Dictionary<int, int>();
+            foreach (string[] line in lines.FindAll(l => l.Length > 1))
             {
-                sb.AppendLine(string.Join("\t", line));
+                for (int i = 0; i < line.Length; i++)
+                {
+                    widths[i] = Math.Max(widths.ContainsKey(i) ? widths[i] : 0, line[i].Length);
+                }
+            }
+            StringBuilder sb = new StringBuilder();
+            foreach (string[] line in lines)
+            {
+                for (int i = 0; i < line.Length; i++)
+                {
+                    sb.Append(line.Length > 1 ? line[i].PadRight(widths[i] + 2) : line[i]);
+                }
+                sb.Append("\r\n");
             }
             return sb.ToString();
         }
@@ -213,7 +227,8 @@ namespace Microsoft.Reporting.WinForms
 
         public void RefreshReport()
         {
-            this.text.Text = this.LocalReport.ToText().Replace("\n", "\r\n").Replace("\r\r", "\r");
+            this.text.Text = this.LocalReport.ToText();
+            this.text.Select(0, 0);
         }
     }
 }
