@@ -213,13 +213,14 @@ namespace Tests
             ChooseRecipients(form, 1, 0);
             Ui.Get<ListBox>(form, "lstEmployees").SetSelected(0, true);
             CheckedListBox recipients = Ui.Get<CheckedListBox>(form, "clbEmployeeRecipients");
+            recipients.SetItemChecked(1, true);
             recipients.SetItemChecked(2, true);
 
             Assert.True((bool)Ui.Call(form, "GenerateEmployeeReportEmailList", 1));
-            Assert.Equal(new[] { "ann@x.test", "mgr@x.test", "aud@x.test" }, new[] { Ui.Get<string>(form, "ToRecipients").TrimEnd(','), Ui.Get<string>(form, "CCRecipients"), Ui.Get<string>(form, "BCCRecipients") });
+            Assert.Equal(new[] { "ann@x.test", "bob@x.test,mgr@x.test", "aud@x.test" }, new[] { Ui.Get<string>(form, "ToRecipients").TrimEnd(','), Ui.Get<string>(form, "CCRecipients"), Ui.Get<string>(form, "BCCRecipients") });
             // Without an address of the employee's own, the CC list becomes To.
             Assert.True((bool)Ui.Call(form, "GenerateEmployeeReportEmailList", 3));
-            Assert.Equal(new[] { "mgr@x.test", "" }, new[] { Ui.Get<string>(form, "ToRecipients"), Ui.Get<string>(form, "CCRecipients") });
+            Assert.Equal(new[] { "bob@x.test,mgr@x.test", "" }, new[] { Ui.Get<string>(form, "ToRecipients"), Ui.Get<string>(form, "CCRecipients") });
             form.Close();
         }
     }
