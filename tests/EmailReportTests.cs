@@ -22,11 +22,15 @@ namespace Tests
             " (1, " + Today + ", 28, 60, 0, 0), (1, " + (Today + 1) + ", 32, 64, 68, 80), (2, " + Today + ", 36, 68, 0, 0), (5, " + Today + ", 28, 60, 0, 0);" +
             "INSERT INTO EmailRecipients (RecipientName, EmailAddress, BCC) VALUES ('Manager', 'mgr@x.test', 0), ('Auditor', 'aud@x.test', 1);";
 
-        /// <summary>Starts EmailReport on a new installation and selects Surgery.</summary>
-        public static EmailReport Open(string sql, out string dir)
+        /// <summary>Starts EmailReport on a new installation, with Outlook where asked, and selects Surgery.</summary>
+        public static EmailReport Open(string sql, out string dir, bool outlook = false)
         {
             dir = Ui.Install(11, Data + sql);
             EmailReport form = new EmailReport();
+            if (outlook)
+            {
+                form.OutlookApp = new Microsoft.Office.Interop.Outlook.Application();
+            }
             form.Show();
             ListBox depts = Ui.Get<ListBox>(form, "lstDepts");
             Ui.WaitFor(() => depts.Items.Count == 2);

@@ -58,18 +58,7 @@ namespace Tests
 
         private static EmailReport Open(int copySender, bool outlook, out string dir, string sql = "")
         {
-            dir = Ui.Install(11, EmailReportTests.Data + Account + copySender + ";" + sql);
-            EmailReport form = new EmailReport();
-            if (outlook)
-            {
-                form.OutlookApp = new Microsoft.Office.Interop.Outlook.Application();
-            }
-            form.Show();
-            ListBox depts = Ui.Get<ListBox>(form, "lstDepts");
-            Ui.WaitFor(() => depts.Items.Count == 2);
-            depts.SelectedIndex = 1;
-            Ui.WaitFor(() => Ui.Get<ListBox>(form, "lstEmployees").Items.Count == 3 && Ui.Get<CheckedListBox>(form, "clbAssignments").Items.Count == 2);
-            return form;
+            return EmailReportTests.Open(Account + copySender + ";" + sql, out dir, outlook);
         }
 
         private static void ChooseRecipients(EmailReport form, int report, int format)

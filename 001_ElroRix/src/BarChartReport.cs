@@ -9,7 +9,6 @@ namespace ElroRix
     public class BarChartReport
     {
         private ExportFormat ef;
-        private string sortstring;
         private string DeviceInformationPDF;
 
         public BarChartReport(DateTime StartDate, DateTime EndDate, string DepartmentName, int DepNumber, IXSATOSort Sort)
@@ -36,12 +35,6 @@ namespace ElroRix
 
         public int DepNumber { get; set; }
 
-        public ExportFormat ExportFormat
-        {
-            get { return this.ef; }
-            set { this.ef = value; }
-        }
-
         public IXSATOSort SortBy { get; set; }
 
         public string SortString
@@ -51,19 +44,14 @@ namespace ElroRix
                 switch (this.SortBy)
                 {
                     case IXSATOSort.StartTime:
-                        sortstring = "[Start], [LastName]";
-                        break;
+                        return "[Start], [LastName]";
                     case IXSATOSort.Assignment:
-                        sortstring = "[Assignment], [LastName]";
-                        break;
+                        return "[Assignment], [LastName]";
                     case IXSATOSort.LaborType:
-                        sortstring = "[LaborType], [LastName]";
-                        break;
+                        return "[LaborType], [LastName]";
                     default:
-                        sortstring = "[LastName], [EmployeeName]";
-                        break;
+                        return "[LastName], [EmployeeName]";
                 }
-                return sortstring;
             }
         }
 

@@ -66,7 +66,7 @@ namespace ElroRix.IXSATODataSet2TableAdapters
             this.ClearBeforeFill = true;
         }
 
-        public OleDbConnection Connection { get; set; }
+        public OleDbConnection Connection { get; private set; }
 
         public bool ClearBeforeFill { get; set; }
 
@@ -100,7 +100,7 @@ namespace ElroRix.IXSATODataSet2TableAdapters
             return this.Adapter.Fill(dataTable);
         }
 
-        public virtual int Update(DataTable dataTable)
+        public int Update(DataTable dataTable)
         {
             return this.Adapter.Update(dataTable);
         }

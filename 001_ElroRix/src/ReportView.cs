@@ -22,7 +22,6 @@ namespace ElroRix
         private readonly ReportType reportType;
         private readonly DateTime startDate;
         private readonly DateTime endDate;
-        private readonly string assignments;
         private readonly string connectionString;
         private readonly Microsoft.Office.Interop.Outlook.Application outlookApp;
         private readonly DataTable reportData = new DataTable("ReportData");
@@ -46,7 +45,7 @@ namespace ElroRix
             this.reportName = "Department Report - " + DepartmentName;
             if (dept.CreateDeptQueries(Assignments))
             {
-                this.Fill("SELECT * FROM DeptxTabUnionJoin WHERE [Dep number]=? ORDER BY " + dept.SortString, DepNumber);
+                this.reportData.Merge(this.Query("SELECT * FROM DeptxTabUnionJoin WHERE [Dep number]=? ORDER BY " + dept.SortString, DepNumber));
             }
             this.SetParameters(new ReportParameter("DepartmentName", DepartmentName), new ReportParameter("WeekList", jdList));
         }
@@ -57,8 +56,8 @@ namespace ElroRix
         public ReportView(ReportType rt, int DepNumber, DateTime StartDate, DateTime EndDate, string Assignments, Microsoft.Office.Interop.Outlook.Application OutlookApp, string ConnectionString, bool IsPreview)
             : this(rt, StartDate, EndDate, Assignments, OutlookApp, ConnectionString)
         {
-            this.departmentHasSchedules = this.Query("SELECT * FROM DepartmentReport WHERE [Dep number]=? AND [Day Julian] BETWEEN ? AND ?",
-                DepNumber, (int)StartDate.ToOADate(), (int)EndDate.ToOADate()).Rows.Count > 0;
+            this.departmentHasSchedules = (int)this.Query("SELECT Count(*) FROM DepartmentReport WHERE [Dep number]=? AND [Day Julian] BETWEEN ? AND ?",
+                DepNumber, (int)StartDate.ToOADate(), (int)EndDate.ToOADate()).Rows[0][0] > 0;
         }
 
         /// <summary>
@@ -95,7 +94,6 @@ namespace ElroRix
             this.reportType = rt;
             this.startDate = StartDate;
             this.endDate = EndDate;
-            this.assignments = Assignments;
             this.outlookApp = OutlookApp;
             this.connectionString = ConnectionString;
             this.reportViewer.LocalReport.DataSources.Add(new ReportDataSource("ReportData", this.reportData));
@@ -267,11 +265,6 @@ namespace ElroRix
                 new OleDbDataAdapter(cmd).Fill(dt);
             }
             return dt;
-        }
-
-        private void Fill(string sql, params object[] values)
-        {
-            this.reportData.Merge(this.Query(sql, values));
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace System.Data.OleDb
         internal SqliteConnection Sqlite { get { return this.sqlite; } }
 
         /// <summary>A Windows path of this system's database file, with backslashes mapped.</summary>
-        public static string MapPath(string path)
+        private static string MapPath(string path)
         {
             return path.Trim().Trim('"').Replace('\\', Path.DirectorySeparatorChar);
         }

@@ -22,26 +22,22 @@ namespace dao
 
         public Database OpenDatabase(string Name, object Options, object ReadOnly, object Connect)
         {
-            return new Database(OleDbConnection.MapPath(Name));
+            return new Database(Name);
         }
     }
 
     public class Database
     {
-        private readonly SqliteConnection connection;
-
-        internal Database(string path)
+        internal Database(string name)
         {
-            if (!System.IO.File.Exists(path))
-            {
-                throw new System.IO.FileNotFoundException("Could not find file '" + path + "'.");
-            }
-            this.connection = new SqliteConnection("Data Source=" + path + ";Version=3;FailIfMissing=True");
-            this.connection.Open();
+            this.Connection = new OleDbConnection("Data Source=" + name);
+            this.Connection.Open();
             this.QueryDefs = new QueryDefs(this);
         }
 
         public QueryDefs QueryDefs { get; private set; }
+
+        internal OleDbConnection Connection { get; private set; }
 
         public QueryDef CreateQueryDef(string Name, string SQLText)
         {
@@ -52,12 +48,12 @@ namespace dao
 
         public void Close()
         {
-            this.connection.Close();
+            this.Connection.Close();
         }
 
         internal void Execute(string sql)
         {
-            using (SqliteCommand cmd = new SqliteCommand(sql, this.connection))
+            using (SqliteCommand cmd = new SqliteCommand(sql, this.Connection.Sqlite))
             {
                 cmd.ExecuteNonQuery();
             }
@@ -66,7 +62,7 @@ namespace dao
         internal List<string> ViewNames()
         {
             List<string> names = new List<string>();
-            using (SqliteCommand cmd = new SqliteCommand("SELECT name FROM sqlite_master WHERE type='view' ORDER BY name", this.connection))
+            using (SqliteCommand cmd = new SqliteCommand("SELECT name FROM sqlite_master WHERE type='view' ORDER BY name", this.Connection.Sqlite))
             using (SqliteDataReader rd = cmd.ExecuteReader())
             {
                 while (rd.Read())
@@ -126,7 +122,7 @@ namespace dao
                 {
                     this.db.Execute("DROP VIEW [" + this.Name + "]");
                 }
-                this.db.Execute("CREATE VIEW [" + this.Name + "] AS " + JetSql.Translate(Crosstab.ToSelect(value), null));
+                this.db.Execute("CREATE VIEW [" + this.Name + "] AS " + JetSql.Translate(Crosstab.ToSelect(value), this.db.Connection));
                 this.sql = value;
             }
         }
