@@ -182,17 +182,24 @@ namespace Tests
             string dir;
             EmailReport form = Open("", out dir);
 
+            List<string> shown = null;
             Ui.Answering(() => Ui.Click(form, "miOptions_Click"), f => !(f is Options) ? (Action)null : () =>
             {
-                Ui.Get<IXSATODataSet2>(f, "ixsaToDataSet2").EmailRecipients.Rows.Add(null, "Chief", "chief@x.test", true);
+                // As the user edits the grid: Manager's address, Auditor's row deleted, Chief typed into the new row.
+                DataGridView grid = Ui.Get<DataGridView>(f, "dgvRecipients");
+                shown = grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToList();
+                grid.Rows[1].Cells[1].Value = "boss@x.test";
+                grid.Rows.RemoveAt(0);
+                grid.Rows.Add("Chief", "chief@x.test", true);
                 Ui.Get<ComboBox>(f, "cmbCopySender").SelectedValue = (int)CopySender.BCCSender;
                 Ui.WriteBindings(f);
                 Ui.Get<CheckBox>(f, "chkPreviewFirst").Checked = true;
                 Ui.Click(f, "cmdOK_Click");
             });
 
-            Assert.Equal(new[] { "Auditor", "Chief", "Manager" }, Items(Ui.Get<CheckedListBox>(form, "clbRecipients")));
-            Assert.Equal(new[] { "Chief|chief@x.test|True" }, Ui.Rows(dir, "SELECT RecipientName, EmailAddress, BCC FROM EmailRecipients WHERE RecipientName='Chief'"));
+            Assert.Equal(new[] { "Auditor|aud@x.test|True", "Manager|mgr@x.test|False", "||" }, shown);
+            Assert.Equal(new[] { "Chief", "Manager" }, Items(Ui.Get<CheckedListBox>(form, "clbRecipients")));
+            Assert.Equal(new[] { "Chief|chief@x.test|True", "Manager|boss@x.test|False" }, Ui.Rows(dir, "SELECT RecipientName, EmailAddress, BCC FROM EmailRecipients ORDER BY RecipientName"));
             Assert.Equal(new[] { "2|1" }, Ui.Rows(dir, "SELECT CopySender, ReportPreview FROM Application"));
             Assert.Equal("2", Ui.Get<IXSATODataSet2>(form, "ixsaToDataSet2").Application.Rows[0]["CopySender"].ToString());
             form.Close();

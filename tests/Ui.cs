@@ -117,7 +117,19 @@ namespace Tests
                         FieldInfo message = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                         seen.Add(f.Text + ": " + (message != null ? message.GetValue(f) : Texts(f)));
                         Action a = answer == null ? null : answer(f);
-                        f.BeginInvoke(a ?? f.Close);
+                        f.BeginInvoke((Action)(() =>
+                        {
+                            try
+                            {
+                                (a ?? f.Close)();
+                            }
+                            catch (Exception ex)
+                            {
+                                // A failing answer closes its window, so that the test fails instead of waiting.
+                                seen.Add(ex.Message);
+                                f.Close();
+                            }
+                        }));
                     }
                 }
             };

@@ -34,7 +34,6 @@ namespace ElroRix
             this.colRecipientName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colEmailAddress = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colBCC = new System.Windows.Forms.DataGridViewCheckBoxColumn();
-            this.emailRecipientsBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.ixsaToDataSet2 = new ElroRix.IXSATODataSet2();
             this.frmSettings = new System.Windows.Forms.GroupBox();
             this.lblCopySender = new System.Windows.Forms.Label();
@@ -50,7 +49,6 @@ namespace ElroRix
             this.tableAdapterManager = new ElroRix.IXSATODataSet2TableAdapters.TableAdapterManager();
             this.frmRecipients.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvRecipients)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.emailRecipientsBindingSource)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ixsaToDataSet2)).BeginInit();
             this.frmSettings.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.applicationBindingSource)).BeginInit();
@@ -68,12 +66,10 @@ namespace ElroRix
             // 
             // dgvRecipients
             // 
-            this.dgvRecipients.AutoGenerateColumns = false;
             this.dgvRecipients.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
             this.colRecipientName,
             this.colEmailAddress,
             this.colBCC});
-            this.dgvRecipients.DataSource = this.emailRecipientsBindingSource;
             this.dgvRecipients.Location = new System.Drawing.Point(6, 19);
             this.dgvRecipients.Name = "dgvRecipients";
             this.dgvRecipients.Size = new System.Drawing.Size(448, 175);
@@ -99,11 +95,6 @@ namespace ElroRix
             this.colBCC.HeaderText = "BCC";
             this.colBCC.Name = "colBCC";
             this.colBCC.Width = 50;
-            // 
-            // emailRecipientsBindingSource
-            // 
-            this.emailRecipientsBindingSource.DataMember = "EmailRecipients";
-            this.emailRecipientsBindingSource.DataSource = this.ixsaToDataSet2;
             // 
             // ixsaToDataSet2
             // 
@@ -225,7 +216,6 @@ namespace ElroRix
             this.Load += new System.EventHandler(this.Options_Load);
             this.frmRecipients.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dgvRecipients)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.emailRecipientsBindingSource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.ixsaToDataSet2)).EndInit();
             this.frmSettings.ResumeLayout(false);
             this.frmSettings.PerformLayout();
@@ -240,7 +230,6 @@ namespace ElroRix
         private System.Windows.Forms.DataGridViewTextBoxColumn colRecipientName;
         private System.Windows.Forms.DataGridViewTextBoxColumn colEmailAddress;
         private System.Windows.Forms.DataGridViewCheckBoxColumn colBCC;
-        private System.Windows.Forms.BindingSource emailRecipientsBindingSource;
         private ElroRix.IXSATODataSet2 ixsaToDataSet2;
         private System.Windows.Forms.GroupBox frmSettings;
         private System.Windows.Forms.Label lblCopySender;

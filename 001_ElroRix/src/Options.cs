@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 
@@ -30,6 +31,12 @@ namespace ElroRix
                 this.applicationTableAdapter.Connection.ConnectionString = this.ConnectionString;
                 this.emailRecipientsTableAdapter.Fill(this.ixsaToDataSet2.EmailRecipients);
                 this.applicationTableAdapter.Fill(this.ixsaToDataSet2.Application);
+
+                // The grid is unbound: each grid row keeps the recipient row it shows in its Tag.
+                foreach (DataRow row in this.ixsaToDataSet2.EmailRecipients.Rows)
+                {
+                    this.dgvRecipients.Rows[this.dgvRecipients.Rows.Add(row["RecipientName"], row["EmailAddress"], row["BCC"])].Tag = row;
+                }
 
                 DT = new DataTable();
                 DT.Columns.Add("Value", typeof(int));
@@ -73,11 +80,37 @@ namespace ElroRix
             {
                 this.Validate();
                 this.dgvRecipients.EndEdit();
-                this.emailRecipientsBindingSource.EndEdit();
-                // The grid's blank new row is not a recipient.
-                foreach (DataRow row in this.ixsaToDataSet2.EmailRecipients.Select("RecipientName IS NULL AND EmailAddress IS NULL"))
+                List<DataRow> kept = new List<DataRow>();
+                foreach (DataGridViewRow gridRow in this.dgvRecipients.Rows)
                 {
-                    row.Delete();
+                    // The grid's blank new row is not a recipient.
+                    if (gridRow.IsNewRow)
+                    {
+                        continue;
+                    }
+                    DataRow row = gridRow.Tag as DataRow;
+                    if (row == null)
+                    {
+                        row = this.ixsaToDataSet2.EmailRecipients.NewRow();
+                        this.ixsaToDataSet2.EmailRecipients.Rows.Add(row);
+                    }
+                    // Only changed values are written, so that an unchanged recipient is not saved.
+                    foreach (DataGridViewCell cell in gridRow.Cells)
+                    {
+                        if (cell.Value != null && !cell.Value.Equals(row[cell.OwningColumn.DataPropertyName]))
+                        {
+                            row[cell.OwningColumn.DataPropertyName] = cell.Value;
+                        }
+                    }
+                    kept.Add(row);
+                }
+                // The recipients whose rows the user deleted from the grid.
+                foreach (DataRow row in this.ixsaToDataSet2.EmailRecipients.Select())
+                {
+                    if (!kept.Contains(row))
+                    {
+                        row.Delete();
+                    }
                 }
                 this.ixsaToDataSet2.Application.Rows[0]["ReportPreview"] = this.chkPreviewFirst.Checked ? "1" : "0";
                 this.applicationBindingSource.EndEdit();
