@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using ElroRix;
@@ -63,7 +65,30 @@ namespace Tests
             Assert.Equal(new[] { "LPN", "RN" }, Items(Ui.Get<CheckedListBox>(form, "clbAssignments")));
             Assert.Equal(new[] { "Auditor", "Manager" }, Items(Ui.Get<CheckedListBox>(form, "clbRecipients")));
             Assert.Equal(2, Ui.Get<IXSATODataSet2>(form, "ixsaToDataSet2").Assignments.Rows[1][1]);
+
+            // A department chosen while the employee list is loading is loaded after it.
+            BackgroundWorker worker = Ui.Get<BackgroundWorker>(form, "bwEmployees");
+            Ui.Get<ListBox>(form, "lstDepts").SelectedIndex = 0;
+            System.Threading.SpinWait.SpinUntil(() => Ui.Get<DataTable>(form, "dtEmployees").Rows.Count == 1, 5000);
+            Ui.Get<ListBox>(form, "lstDepts").SelectedIndex = 1;
+            Ui.WaitFor(() => !worker.IsBusy);
+            Assert.Equal(new[] { "Ann Able", "Bob Baker", "Cy Cole" }, Items(Ui.Get<ListBox>(form, "lstEmployees")));
             form.Close();
+        }
+
+        [Fact]
+        public void NetworkPathFileLeadsToTheNetworkDatabase()
+        {
+            string dir = Ui.Install(11, null);
+            string network = Directory.CreateDirectory(dir + "-network").FullName;
+            File.WriteAllText(Path.Combine(network, "IXSATO.mdb"), "");
+            foreach (string text in new[] { "\"" + network + "\"", network + "\r\n" })
+            {
+                File.WriteAllText(Path.Combine(dir, "NetworkPath.dat"), text);
+                Utilities found = null;
+                Assert.Empty(Ui.Answering(() => found = new Utilities()));
+                Assert.Equal("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + network + "\\IXSATO.MDB", found.IXSATOConnectionString);
+            }
         }
 
         [Fact]
@@ -120,6 +145,12 @@ namespace Tests
             Assert.True(preview.Enabled);
             Assert.Equal(new[] { "Bob Baker" }, Checked(Ui.Get<CheckedListBox>(form, "clbEmployeeRecipients")));
             Assert.True(send.Enabled);
+
+            // All selects the employee list, so it is off under the assignment filter.
+            Ui.Get<CheckBox>(form, "chkAssignments").Checked = true;
+            Assert.False(Ui.Get<CheckBox>(form, "chkAll").Enabled);
+            Ui.Get<CheckBox>(form, "chkAssignments").Checked = false;
+            Assert.True(Ui.Get<CheckBox>(form, "chkAll").Enabled);
             form.Close();
         }
 

@@ -210,6 +210,16 @@ namespace Tests
             // Without an address of the employee's own, the CC list becomes To.
             Assert.True((bool)Ui.Call(form, "GenerateEmployeeReportEmailList", 3));
             Assert.Equal(new[] { "bob@x.test,mgr@x.test", "" }, new[] { Ui.Get<string>(form, "ToRecipients"), Ui.Get<string>(form, "CCRecipients") });
+
+            // Under the assignment filter, the checked employees outside it are copied, but not one without an address.
+            Ui.Get<CheckBox>(form, "chkAssignments").Checked = true;
+            Ui.Get<CheckedListBox>(form, "clbAssignments").SetItemChecked(0, true);
+            for (int i = 0; i < 3; i++)
+            {
+                recipients.SetItemChecked(i, true);
+            }
+            Assert.True((bool)Ui.Call(form, "GenerateEmployeeReportEmailList", 2));
+            Assert.Equal(new[] { "bob@x.test", "ann@x.test,mgr@x.test" }, new[] { Ui.Get<string>(form, "ToRecipients").TrimEnd(','), Ui.Get<string>(form, "CCRecipients") });
             form.Close();
         }
     }

@@ -27,9 +27,14 @@ namespace Tests
             Ui.Get<CheckBox>(form, "chkData").Checked = true;
             Ui.Get<TextBox>(form, "txtPathNew").Text = newDir;
             Ui.Get<TextBox>(form, "txtPathOld").Text = oldDir;
-            Ui.Click(form, "txtPathOld_Leave");
             ListBox list = Ui.Get<ListBox>(form, "lstDepartments");
-            Ui.WaitFor(() => list.DataSource != null);
+            Assert.Empty(Ui.Answering(() =>
+            {
+                Ui.Click(form, "txtPathOld_Leave");
+                // A second validation while the department list loads.
+                Ui.Click(form, "txtPathNew_Leave");
+                Ui.WaitFor(() => list.DataSource != null);
+            }));
             return form;
         }
 

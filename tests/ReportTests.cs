@@ -37,13 +37,14 @@ namespace Tests
             Ui.Get<ComboBox>(form, "cmbReports").SelectedIndex = 0;
 
             List<List<string>> reports = Preview(form, "EmployeeName", "SortOrder", "H1", "T1", "H2", "T2");
-            Assert.Equal(new[] { "Bob Baker|1|8|9:00 AM - 5:00 PM||", "Ann Zed|1|8|7:00 AM - 3:00 PM||", "Ann Zed|1|||8|8:00 AM - 4:00 PM", "Ann Zed|2|||3|5:00 PM - 8:00 PM" }.OrderBy(s => s), Assert.Single(reports).OrderBy(s => s));
-            Assert.Equal(new[] { "Bob Baker", "Ann Zed", "Ann Zed", "Ann Zed" }, Preview(form, "EmployeeName")[0]);
+            // One row per employee and shift slot, with the days as columns.
+            Assert.Equal(new[] { "Bob Baker|1|8|9:00 AM - 5:00 PM||", "Ann Zed|1|8|7:00 AM - 3:00 PM|8|8:00 AM - 4:00 PM", "Ann Zed|2|||3|5:00 PM - 8:00 PM" }.OrderBy(s => s), Assert.Single(reports).OrderBy(s => s));
+            Assert.Equal(new[] { "Bob Baker", "Ann Zed", "Ann Zed" }, Preview(form, "EmployeeName")[0]);
 
             Ui.Get<ToolStripMenuItem>(form, "miLaborType").PerformClick();
-            Assert.Equal(new[] { "Fulltime", "Fulltime", "Fulltime", "Part-time" }, Preview(form, "LaborType")[0]);
+            Assert.Equal(new[] { "Fulltime", "Fulltime", "Part-time" }, Preview(form, "LaborType")[0]);
             Ui.Get<ToolStripMenuItem>(form, "miAssignment").PerformClick();
-            Assert.Equal(new[] { "LPN", "RN", "RN", "RN" }, Preview(form, "Assignment")[0]);
+            Assert.Equal(new[] { "LPN", "RN", "RN" }, Preview(form, "Assignment")[0]);
 
             Ui.Get<CheckBox>(form, "chkAssignments").Checked = true;
             Ui.Get<CheckedListBox>(form, "clbAssignments").SetItemChecked(0, true);

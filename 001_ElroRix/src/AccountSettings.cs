@@ -35,14 +35,14 @@ namespace ElroRix
                 applicationTableAdapter.Update(ixsaToDataSet2.Application);
 
                 string sMessage = string.Empty;
-                // The settings are already saved by this point. A warning only keeps the form
-                // open. The return value is ignored, and only a non-empty sMessage matters.
-                IsValidDefaultEmailAccount(ref sMessage);
+                // The settings are already saved by this point. A warning, or a check that
+                // failed, keeps the form open.
+                bool isChecked = IsValidDefaultEmailAccount(ref sMessage);
                 if (sMessage.Length > 0)
                 {
                     MessageBox.Show(sMessage, @"Email Account Validation");
                 }
-                else 
+                else if (isChecked)
                 {
                     this.Close();
                 }

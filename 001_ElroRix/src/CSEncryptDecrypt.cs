@@ -49,7 +49,7 @@ namespace ElroRix
             DES.Key = ASCIIEncoding.ASCII.GetBytes(sKey);
             //Set initialization vector.
             DES.IV = ASCIIEncoding.ASCII.GetBytes(sKey);
-            DES.Padding = System.Security.Cryptography.PaddingMode.Zeros;
+            DES.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
 
             //Create a file stream To read the encrypted file back.
             FileStream fsread = new FileStream(sInputFilename, FileMode.Open, FileAccess.Read);
@@ -63,8 +63,7 @@ namespace ElroRix
             fsDecrypted.Write(new StreamReader(cryptostreamDecr).ReadToEnd());
             fsDecrypted.Flush();
             fsDecrypted.Close();
-
-           
+            cryptostreamDecr.Close();
         }
 
         public static void EncryptString(string sInputString, ref string sOutputString)
@@ -126,8 +125,8 @@ namespace ElroRix
                 //array of Bytes created for decryption
                 byte[] arrayInput = Convert.FromBase64String(sInputString);
 
-                //create a memory steam that is the length of the decrytped data
-                MemoryStream memStreamDecryptedData = new MemoryStream(arrayInput);
+                //create a memory steam that receives the decrypted data
+                MemoryStream memStreamDecryptedData = new MemoryStream();
 
                 //reset the position to 0
                 memStreamDecryptedData.Position = 0;
@@ -148,6 +147,7 @@ namespace ElroRix
 
                 //write the original byte array to the crypto stream that will produce a decrypted byte array
                 cryptostreamDecr.Write(arrayInput ,0, arrayInput.Length);
+                cryptostreamDecr.FlushFinalBlock();
 
                 //Close the memory streams
                 memStreamDecryptedData.Close();

@@ -290,7 +290,7 @@ namespace ElroRix
         {
             try
             {
-                GetJulians(StartDate, EndDate, out DayJulian);
+                if (!GetJulians(StartDate, EndDate, out DayJulian)) return false;
 
                 if (!CreateHoursxTab(Assignments)) return false;
 
@@ -360,7 +360,7 @@ namespace ElroRix
                 for (int x = 1; x <= 7; x++)
                 {
                     SQLString += "(TRANSFORM Sum(IIf([End" + x + "]=0,0,([End" + x + "]-[Start" + x + "])/4)) AS H ";
-                    SQLString += "SELECT DepartmentReport.[Day Julian] as DayJulian, DepartmentReport.[Dep number], DepartmentReport.Employee, DepartmentReport.EmployeeName, DepartmentReport.Assignment, DepartmentReport.[LaborType], DepartmentReport.[Last Name] as LastName, " + x + " AS SortOrder, Sum(([End" + x + "]-[Start" + x + "])/4) AS LineTotal ";
+                    SQLString += "SELECT Min(DepartmentReport.[Day Julian]) as DayJulian, DepartmentReport.[Dep number], DepartmentReport.Employee, DepartmentReport.EmployeeName, DepartmentReport.Assignment, DepartmentReport.[LaborType], DepartmentReport.[Last Name] as LastName, " + x + " AS SortOrder, Sum(([End" + x + "]-[Start" + x + "])/4) AS LineTotal ";
 
                     SQLString += "FROM DepartmentReport ";
 
@@ -398,6 +398,7 @@ namespace ElroRix
             }
             catch (Exception exc)
             {
+                if (db != null) db.Close();
                 System.Windows.Forms.MessageBox.Show("Message: " + exc.Message + "\r\nData:" + exc.Data);
                 return false;
             }
@@ -434,7 +435,7 @@ namespace ElroRix
                 for (int x = 1; x <= 7; x++)
                 {
                     SQLString += "(TRANSFORM First(IIf([End" + x + "]=0,\"\",Format(CSng([Start" + x + "]/96),\"Medium Time\") & \" - \" & Format(CSng([End" + x + "]/96),\"Medium Time\"))) AS T1 ";
-                    SQLString += "SELECT DepartmentReport.[Day Julian] as DayJulian, DepartmentReport.[Dep number], DepartmentReport.Employee, DepartmentReport.EmployeeName, DepartmentReport.Assignment, DepartmentReport.[LaborType], DepartmentReport.[Last Name] as LastName, " + x + " AS SortOrder, Sum(([End" + x + "]-[Start" + x + "])/4) AS LineTotal ";
+                    SQLString += "SELECT Min(DepartmentReport.[Day Julian]) as DayJulian, DepartmentReport.[Dep number], DepartmentReport.Employee, DepartmentReport.EmployeeName, DepartmentReport.Assignment, DepartmentReport.[LaborType], DepartmentReport.[Last Name] as LastName, " + x + " AS SortOrder, Sum(([End" + x + "]-[Start" + x + "])/4) AS LineTotal ";
 
                     SQLString += "FROM DepartmentReport ";
 
@@ -475,6 +476,7 @@ namespace ElroRix
             }
             catch (Exception exc)
             {
+                if (db != null) db.Close();
                 System.Windows.Forms.MessageBox.Show("Message: " + exc.Message + "\r\nData:" + exc.Data);
                 return false;
             }
@@ -522,6 +524,7 @@ namespace ElroRix
             }
             catch (Exception exc)
             {
+                if (db != null) db.Close();
                 System.Windows.Forms.MessageBox.Show("Message: " + exc.Message + "\r\nData:" + exc.Data);
                 return false;
             }

@@ -183,7 +183,7 @@ namespace ElroRix
                     this.currentDept = (int)lstDepts.SelectedValue;
                 }
                 // RunWorkerAsync throws while the worker is running, so a reload is started only
-                // when the worker is idle.
+                // when the worker is idle; a department chosen meanwhile is loaded when it completes.
                 if (!this.bwEmployees.IsBusy)
                 {
                     this.bwEmployees.RunWorkerAsync();
@@ -599,6 +599,7 @@ namespace ElroRix
                 // OLE DB binds "?" by position, and the only parameter is the department number.
                 this.cmdEmployees.Parameters.Clear();
                 this.cmdEmployees.Parameters.AddWithValue("?", this.currentDept);
+                e.Result = this.currentDept;
                 // A new table is made for each run, so the table still bound to lstEmployees is
                 // not refilled while bound. The completed handler swaps the new table in.
                 this.dtEmployees = new DataTable();
@@ -623,6 +624,12 @@ namespace ElroRix
 
             try
             {
+                if (lstDepts.SelectedValue != null && !lstDepts.SelectedValue.Equals(e.Result))
+                {
+                    this.bwEmployees.RunWorkerAsync();
+                    return;
+                }
+
                 // Bind the list of Employees for selecting individual employee reports
                 this.lstEmployees.DisplayMember = "EmployeeName";
                 this.lstEmployees.ValueMember = "Employee";
@@ -784,7 +791,7 @@ namespace ElroRix
                         // bulk selector is turned off.
                         cmbEmployeeRecipients.Enabled = false;
                         miSort.Enabled = false;
-                        chkAll.Enabled = true;
+                        chkAll.Enabled = !chkAssignments.Checked;
                         // Check the employee recipients
                         SetEmployeeReportRecipients();
                         break;
@@ -1158,7 +1165,7 @@ namespace ElroRix
                                         }
                                     }
                                 }
-                                if (!RecipientFound)
+                                if (!RecipientFound && RecData[2].ToString().IndexOf("@") >= 0)
                                 {
                                     CCRecipients += RecData[2].ToString();
                                     CCRecipients += OutlookApp == null ? "," : ";";
@@ -1291,7 +1298,7 @@ namespace ElroRix
             try
             {
                 clbAssignments.Enabled = chkAssignments.Checked;
-                chkAll.Enabled = chkAssignments.Checked;  // this checkbox is only for employee reports
+                chkAll.Enabled = chkAssignments.Checked == false && cmbReports.SelectedIndex == 1;  // this checkbox is only for employee reports
                 lstEmployees.Enabled = chkAssignments.Checked == false && cmbReports.SelectedIndex == 1;
                 if (cmbReports.SelectedIndex == 1)
                 {
@@ -1602,9 +1609,9 @@ namespace ElroRix
                         return true;
                 }
 
-                // This uses cnEmployees. The adapter opens a closed connection for Fill and closes
-                // it again, so no Open call is needed.
-                CmdEmailPop = new OleDbCommand(dtSQL, cnEmployees);
+                // This uses its own connection, not the employee worker's. The adapter opens a closed
+                // connection for Fill and closes it again, so no Open call is needed.
+                CmdEmailPop = new OleDbCommand(dtSQL, new OleDbConnection(this.ConnectionString));
                 CmdEmailPop.CommandType = CommandType.Text;
                 foreach (object value in sqlParameters)
                 {

@@ -134,9 +134,9 @@ namespace ElroRix
                     if (File.Exists(strInstallDirectory + "NetworkPath.dat"))
                     {
                         string strText = File.ReadAllText(strInstallDirectory + "NetworkPath.dat");
-                        // NetworkPath.dat is expected to hold its path on the first line ending in
-                        // a line break; quote characters are removed from what is kept.
-                        NetPath = strText.Substring(0, strText.IndexOf("\r\n") - 1).Replace("\"", "");
+                        // NetworkPath.dat holds its path on the first line; quote characters are
+                        // removed from what is kept.
+                        NetPath = strText.Split(new[] { "\r\n" }, StringSplitOptions.None)[0].Replace("\"", "");
 
                         // NetworkPath is read through the property so a trailing backslash is
                         // added before the file name is appended.

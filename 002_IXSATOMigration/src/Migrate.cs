@@ -300,8 +300,10 @@ namespace IXSATO_Migration
             try
             {
                 fbd.Description = "Select Previous IXSATO Install Folder";
-                fbd.ShowDialog(this);
-                txtPathOld.Text = fbd.SelectedPath;
+                if (fbd.ShowDialog(this) == DialogResult.OK)
+                {
+                    txtPathOld.Text = fbd.SelectedPath;
+                }
                 cmdMigrate.Enabled = ValidateForm();
             }
             catch (Exception ex)
@@ -315,8 +317,10 @@ namespace IXSATO_Migration
             try
             {
                 fbd.Description = "Select Previous IXSATO Install Folder";
-                fbd.ShowDialog(this);
-                txtPathNew.Text = fbd.SelectedPath;
+                if (fbd.ShowDialog(this) == DialogResult.OK)
+                {
+                    txtPathNew.Text = fbd.SelectedPath;
+                }
                 cmdMigrate.Enabled = ValidateForm();
             }
             catch (Exception ex)
@@ -448,11 +452,9 @@ namespace IXSATO_Migration
                 cmdOld.CommandText = "SELECT BigBoss FROM Application";
                 cnOld.Open();
                 // When BigBoss is not null it becomes the password that cmdMigrate_Click prompts
-                // for.
-                if (cmdOld.ExecuteScalar() != System.DBNull.Value)
-                {
-                    this.password = (string)cmdOld.ExecuteScalar();
-                }
+                // for; otherwise there is none.
+                object bigBoss = cmdOld.ExecuteScalar();
+                this.password = bigBoss != System.DBNull.Value ? (string)bigBoss : "";
                 cnOld.Close();
 
                 return true;
@@ -466,6 +468,10 @@ namespace IXSATO_Migration
             {
                 MessageBox.Show(ex.Message, "Browse Dialog Error", MessageBoxButtons.OK);
                 return false;
+            }
+            finally
+            {
+                cnOld.Close();
             }
         }
 
@@ -524,6 +530,10 @@ namespace IXSATO_Migration
             {
                 MessageBox.Show(ex.Message, "Browse Dialog Error", MessageBoxButtons.OK);
                 return false;
+            }
+            finally
+            {
+                cnNew.Close();
             }
         }
 
@@ -876,9 +886,11 @@ namespace IXSATO_Migration
                 else
                 {
                     lblOld.Visible = false;
-                    // The old database is checked on every validation, but the department list
-                    // loads only while it has no data source. txtPathOld_TextChanged clears it so
-                    // that a new path reloads the list.
+                    // The old database is checked on every validation but those made while the
+                    // department list loads, when the worker uses cmdOld and cnOld (the list's
+                    // binding validates again). The list loads only while it has no data source.
+                    // txtPathOld_TextChanged clears it so that a new path reloads the list.
+                    if (bwDepts.IsBusy) { return false; }
                     if (ValidateOldDatabase() != true) { return false; }
                     if (lstDepartments.DataSource == null) { bwDepts.RunWorkerAsync(); }
                 }

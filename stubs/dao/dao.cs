@@ -1,7 +1,8 @@
 // Stand-in for DAO (Microsoft's Data Access Objects, a COM library that is not on this system),
 // on the same SQLite file as the OleDb stand-in: saved queries become views. A Jet crosstab
 // (TRANSFORM ... PIVOT col In (...), parts joined by UNION) becomes SQL that SQLite runs, with
-// one column per PIVOT value, named by it. It adds the Jet functions First, CSng and Format.
+// one row per GROUP BY row and one column per PIVOT value, named by it. It adds the Jet
+// functions First, CSng and Format.
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
@@ -152,25 +153,37 @@ namespace dao
                 }
                 string select = m.Groups["select"].Value;
                 int from = Regex.Match(select, @"\sFROM\s", RegexOptions.IgnoreCase).Index;
+                List<string> groups = new List<string>(Regex.Split(m.Groups["group"].Value, @"\s*,\s*"));
+                foreach (string column in Regex.Split(select.Substring(6, from - 6), @",(?![^(]*\))"))
+                {
+                    // As in Jet, each row heading is grouped or aggregated.
+                    string expression = Regex.Replace(column.Trim(), @"\s+AS\s+\w+$", "", RegexOptions.IgnoreCase);
+                    if (!Regex.IsMatch(expression, @"^((Sum|Min|Max|Avg|Count|First|Last)\s*\(.*|\d+)$", RegexOptions.IgnoreCase) && !groups.Contains(expression))
+                    {
+                        throw new ArgumentException("You tried to execute a query that does not include the specified expression '" + expression + "' as part of an aggregate function.");
+                    }
+                }
                 string columns = "";
                 foreach (Match v in Regex.Matches(m.Groups["values"].Value, @"'([^']*)'"))
                 {
                     columns += ", " + m.Groups["agg"].Value + "(CASE WHEN CAST(" + m.Groups["pivot"].Value + " AS TEXT) = '" + v.Groups[1].Value +
                         "' THEN " + m.Groups["value"].Value + " END) AS [" + v.Groups[1].Value + "]";
                 }
-                selects.Add(select.Substring(0, from) + columns + select.Substring(from) + " GROUP BY " + m.Groups["group"].Value + ", " + m.Groups["pivot"].Value);
+                // A number in GROUP BY is a constant in Jet, but a column's position in SQLite.
+                selects.Add(select.Substring(0, from) + columns + select.Substring(from) + " GROUP BY " + string.Join(", ", groups.FindAll(g => !Regex.IsMatch(g, @"^\d+$"))));
                 order = m.Groups["order"].Success ? " ORDER BY " + m.Groups["order"].Value : "";
             }
             return string.Join(" UNION ", selects) + order;
         }
     }
 
+    /// <summary>Jet's First over a crosstab cell: the rows of other PIVOT values give Null, and are passed over.</summary>
     [SqliteFunction(Name = "First", Arguments = 1, FuncType = FunctionType.Aggregate)]
     internal class JetFirst : SqliteFunction
     {
         public override void Step(object[] args, int stepNumber, ref object contextData)
         {
-            if (stepNumber == 1)
+            if (contextData == null && !(args[0] is DBNull))
             {
                 contextData = args[0];
             }
