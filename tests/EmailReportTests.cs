@@ -64,7 +64,7 @@ namespace Tests
             Assert.Equal(new[] { "Ann Able", "Bob Baker", "Cy Cole" }, Items(Ui.Get<CheckedListBox>(form, "clbEmployeeRecipients")));
             Assert.Equal(new[] { "LPN", "RN" }, Items(Ui.Get<CheckedListBox>(form, "clbAssignments")));
             Assert.Equal(new[] { "Auditor", "Manager" }, Items(Ui.Get<CheckedListBox>(form, "clbRecipients")));
-            Assert.Equal(2, Ui.Get<IXSATODataSet2>(form, "ixsaToDataSet2").Assignments.Rows[1][1]);
+            Assert.Equal(2, Ui.Get<IXSATODataSet2>(form, "ixsatoDataSet2").Assignments.Rows[1][1]);
 
             // A department chosen while the employee list is loading is loaded after it.
             BackgroundWorker worker = Ui.Get<BackgroundWorker>(form, "bwEmployees");
@@ -232,7 +232,7 @@ namespace Tests
             Assert.Equal(new[] { "Chief", "Manager" }, Items(Ui.Get<CheckedListBox>(form, "clbRecipients")));
             Assert.Equal(new[] { "Chief|chief@x.test|True", "Manager|boss@x.test|False" }, Ui.Rows(dir, "SELECT RecipientName, EmailAddress, BCC FROM EmailRecipients ORDER BY RecipientName"));
             Assert.Equal(new[] { "2|1" }, Ui.Rows(dir, "SELECT CopySender, ReportPreview FROM Application"));
-            Assert.Equal("2", Ui.Get<IXSATODataSet2>(form, "ixsaToDataSet2").Application.Rows[0]["CopySender"].ToString());
+            Assert.Equal("2", Ui.Get<IXSATODataSet2>(form, "ixsatoDataSet2").Application.Rows[0]["CopySender"].ToString());
             form.Close();
         }
 

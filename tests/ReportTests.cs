@@ -75,7 +75,7 @@ namespace Tests
             Assert.StartsWith("Department Report: There is no data for one or more Employee(s)", reports[2].Single());
 
             Ui.Exec(dir, "UPDATE Application SET ReportPreview='1'");
-            Ui.Get<ElroRix.IXSATODataSet2TableAdapters.ApplicationTableAdapter>(form, "applicationTableAdapter").Fill(Ui.Get<IXSATODataSet2>(form, "ixsaToDataSet2").Application);
+            Ui.Get<ElroRix.IXSATODataSet2TableAdapters.ApplicationTableAdapter>(form, "applicationTableAdapter").Fill(Ui.Get<IXSATODataSet2>(form, "ixsatoDataSet2").Application);
             Assert.Single(Preview(form, "Shift"));
 
             // Under the assignment filter, each employee of the checked assignments.

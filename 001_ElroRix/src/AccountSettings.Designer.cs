@@ -36,7 +36,7 @@ namespace ElroRix
             this.cmbDefault = new System.Windows.Forms.ComboBox();
             this.txtFrom = new System.Windows.Forms.TextBox();
             this.applicationBindingSource = new System.Windows.Forms.BindingSource(this.components);
-            this.ixsaToDataSet2 = new ElroRix.IXSATODataSet2();
+            this.ixsatoDataSet2 = new ElroRix.IXSATODataSet2();
             this.label5 = new System.Windows.Forms.Label();
             this.tabGmail = new System.Windows.Forms.TabPage();
             this.txtGmailPassword = new System.Windows.Forms.TextBox();
@@ -67,7 +67,7 @@ namespace ElroRix
             this.tcAccounts.SuspendLayout();
             this.tabGeneral.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.applicationBindingSource)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.ixsaToDataSet2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ixsatoDataSet2)).BeginInit();
             this.tabGmail.SuspendLayout();
             this.tabHotmail.SuspendLayout();
             this.tabYahoo.SuspendLayout();
@@ -132,12 +132,12 @@ namespace ElroRix
             // applicationBindingSource
             // 
             this.applicationBindingSource.DataMember = "Application";
-            this.applicationBindingSource.DataSource = this.ixsaToDataSet2;
+            this.applicationBindingSource.DataSource = this.ixsatoDataSet2;
             // 
-            // ixsaToDataSet2
+            // ixsatoDataSet2
             // 
-            this.ixsaToDataSet2.DataSetName = "IXSATODataSet2";
-            this.ixsaToDataSet2.SchemaSerializationMode = System.Data.SchemaSerializationMode.IncludeSchema;
+            this.ixsatoDataSet2.DataSetName = "IXSATODataSet2";
+            this.ixsatoDataSet2.SchemaSerializationMode = System.Data.SchemaSerializationMode.IncludeSchema;
             // 
             // label5
             // 
@@ -406,7 +406,7 @@ namespace ElroRix
             this.tabGeneral.ResumeLayout(false);
             this.tabGeneral.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.applicationBindingSource)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.ixsaToDataSet2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ixsatoDataSet2)).EndInit();
             this.tabGmail.ResumeLayout(false);
             this.tabGmail.PerformLayout();
             this.tabHotmail.ResumeLayout(false);
@@ -439,7 +439,7 @@ namespace ElroRix
         private System.Windows.Forms.TextBox txtYahooAccount;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Label lblYahooAccount;
-        private IXSATODataSet2 ixsaToDataSet2;
+        private IXSATODataSet2 ixsatoDataSet2;
         private System.Windows.Forms.BindingSource applicationBindingSource;
         private IXSATODataSet2TableAdapters.ApplicationTableAdapter applicationTableAdapter;
         private IXSATODataSet2TableAdapters.TableAdapterManager tableAdapterManager;

@@ -32,7 +32,7 @@ namespace ElroRix
                 EncryptPasswords();
                 
                 applicationBindingSource.EndEdit();    
-                applicationTableAdapter.Update(ixsaToDataSet2.Application);
+                applicationTableAdapter.Update(ixsatoDataSet2.Application);
 
                 string sMessage = string.Empty;
                 // The settings are already saved by this point. A warning, or a check that
@@ -62,7 +62,7 @@ namespace ElroRix
 	        {
                 // Fill must come first, because DecryptPasswords and the validation both read
                 // Rows[0]. An empty table makes those calls throw into their own catch blocks.
-                applicationTableAdapter.Fill(ixsaToDataSet2.Application);
+                applicationTableAdapter.Fill(ixsatoDataSet2.Application);
                 dtCBox = new DataTable();
 
                 // These columns are untyped, so SelectedValue is a string. For example, "2"
@@ -98,7 +98,7 @@ namespace ElroRix
             EncryptPasswords();
             this.Validate();
             this.applicationBindingSource.EndEdit();
-            this.tableAdapterManager.UpdateAll(this.ixsaToDataSet2);
+            this.tableAdapterManager.UpdateAll(this.ixsatoDataSet2);
         }
 
         private void miClose_Click(object sender, EventArgs e)
@@ -148,32 +148,32 @@ namespace ElroRix
                 {
                     //Gmail
                     case 1:
-                        if (this.ixsaToDataSet2.Application.Rows[0]["GmailAccount"].ToString().Length == 0 ||
-                            this.ixsaToDataSet2.Application.Rows[0]["GmailPWD"].ToString().Length == 0)
+                        if (this.ixsatoDataSet2.Application.Rows[0]["GmailAccount"].ToString().Length == 0 ||
+                            this.ixsatoDataSet2.Application.Rows[0]["GmailPWD"].ToString().Length == 0)
                         {
                             sMessage = "You have chosen Gmail as your default email account, however, the username and password have not been completed.  Please correct this issue and try again.";
                         }
                         break;
                     //Hotmail
                     case 2:
-                        if (this.ixsaToDataSet2.Application.Rows[0]["HotmailAccount"].ToString().Length == 0 ||
-                            this.ixsaToDataSet2.Application.Rows[0]["HotmailPWD"].ToString().Length == 0)
+                        if (this.ixsatoDataSet2.Application.Rows[0]["HotmailAccount"].ToString().Length == 0 ||
+                            this.ixsatoDataSet2.Application.Rows[0]["HotmailPWD"].ToString().Length == 0)
                         {
                             sMessage = "You have chosen Hotmail as your default email account, however, the username and password have not been completed.  Please correct this issue and try again.";
                         }
                         break;
                     // Regular Yahoo!Mail Account
                     case 3:
-                        if (this.ixsaToDataSet2.Application.Rows[0]["YahooAccount"].ToString().Length == 0 ||
-                            (this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"].ToString().Length == 0 && (Boolean)this.ixsaToDataSet2.Application.Rows[0]["IsYahooPlus"] == false))
+                        if (this.ixsatoDataSet2.Application.Rows[0]["YahooAccount"].ToString().Length == 0 ||
+                            (this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"].ToString().Length == 0 && (Boolean)this.ixsatoDataSet2.Application.Rows[0]["IsYahooPlus"] == false))
                         {
                             sMessage = "You have chosen Yahoo! mail as your default email account, however, the username and password have not been completed.  Please correct this issue and try again.";
                         }
                         break;
                     //Yahoo! Plus Account
                     case 4:
-                        if (this.ixsaToDataSet2.Application.Rows[0]["YahooAccount"].ToString().Length == 0 ||
-                            (this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"].ToString().Length == 0 && (Boolean)this.ixsaToDataSet2.Application.Rows[0]["IsYahooPlus"] == true))
+                        if (this.ixsatoDataSet2.Application.Rows[0]["YahooAccount"].ToString().Length == 0 ||
+                            (this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"].ToString().Length == 0 && (Boolean)this.ixsatoDataSet2.Application.Rows[0]["IsYahooPlus"] == true))
                         {
                             sMessage = "You have chosen Yahoo! Plus as your default email account, however, the username and password have not been completed.  Please correct this issue and try again.";
                         }
@@ -195,15 +195,15 @@ namespace ElroRix
                 string sPWD = "";
 
                 ElroRix.CSEncryptDecrypt.EncryptString(this.txtYahooPWD.Text, ref sPWD);
-                this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"] = sPWD;
+                this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"] = sPWD;
 
                 sPWD = "";
                 ElroRix.CSEncryptDecrypt.EncryptString(this.txtHotmailPWD.Text, ref sPWD);
-                this.ixsaToDataSet2.Application.Rows[0]["HotmailPWD"] = sPWD;
+                this.ixsatoDataSet2.Application.Rows[0]["HotmailPWD"] = sPWD;
 
                 sPWD = "";
                 ElroRix.CSEncryptDecrypt.EncryptString(this.txtGmailPassword.Text, ref sPWD);
-                this.ixsaToDataSet2.Application.Rows[0]["GmailPWD"] = sPWD;
+                this.ixsatoDataSet2.Application.Rows[0]["GmailPWD"] = sPWD;
 
                 return true;
             }
@@ -221,19 +221,19 @@ namespace ElroRix
                 string sPWD = "";
                 // A DBNull column gives an empty string here, which is passed to DecryptString as
                 // is.
-                string sEncrpt = this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"].ToString();
+                string sEncrpt = this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"].ToString();
 
                 ElroRix.CSEncryptDecrypt.DecryptString(sEncrpt, ref sPWD);
                 this.txtYahooPWD.Text = sPWD;
 
                 sPWD = "";
-                sEncrpt = this.ixsaToDataSet2.Application.Rows[0]["HotmailPWD"].ToString();
+                sEncrpt = this.ixsatoDataSet2.Application.Rows[0]["HotmailPWD"].ToString();
 
                 ElroRix.CSEncryptDecrypt.DecryptString(sEncrpt, ref sPWD);
                 this.txtHotmailPWD.Text = sPWD;
 
                 sPWD = "";
-                sEncrpt = this.ixsaToDataSet2.Application.Rows[0]["GmailPWD"].ToString();
+                sEncrpt = this.ixsatoDataSet2.Application.Rows[0]["GmailPWD"].ToString();
 
                 ElroRix.CSEncryptDecrypt.DecryptString(sEncrpt, ref sPWD);
                 this.txtGmailPassword.Text = sPWD;

@@ -73,7 +73,7 @@ namespace ElroRix
             this.clbRecipients = new System.Windows.Forms.CheckedListBox();
             this.chkAdditionalRecipients = new System.Windows.Forms.CheckBox();
             this.cmdPreview = new System.Windows.Forms.Button();
-            this.ixsaToDataSet2 = new ElroRix.IXSATODataSet2();
+            this.ixsatoDataSet2 = new ElroRix.IXSATODataSet2();
             this.emailRecipientsBindingSource = new System.Windows.Forms.BindingSource(this.components);
             this.emailRecipientsTableAdapter = new ElroRix.IXSATODataSet2TableAdapters.EmailRecipientsTableAdapter();
             this.assignmentsBindingSource = new System.Windows.Forms.BindingSource(this.components);
@@ -87,7 +87,7 @@ namespace ElroRix
             this.frmDates.SuspendLayout();
             this.frmOptions.SuspendLayout();
             this.frmDistribution.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ixsaToDataSet2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ixsatoDataSet2)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.emailRecipientsBindingSource)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.assignmentsBindingSource)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.applicationbindingSource)).BeginInit();
@@ -487,15 +487,15 @@ namespace ElroRix
             this.cmdPreview.UseVisualStyleBackColor = true;
             this.cmdPreview.Click += new System.EventHandler(this.cmdPreview_Click);
             // 
-            // ixsaToDataSet2
+            // ixsatoDataSet2
             // 
-            this.ixsaToDataSet2.DataSetName = "IXSATODataSet2";
-            this.ixsaToDataSet2.SchemaSerializationMode = System.Data.SchemaSerializationMode.IncludeSchema;
+            this.ixsatoDataSet2.DataSetName = "IXSATODataSet2";
+            this.ixsatoDataSet2.SchemaSerializationMode = System.Data.SchemaSerializationMode.IncludeSchema;
             // 
             // emailRecipientsBindingSource
             // 
             this.emailRecipientsBindingSource.DataMember = "EmailRecipients";
-            this.emailRecipientsBindingSource.DataSource = this.ixsaToDataSet2;
+            this.emailRecipientsBindingSource.DataSource = this.ixsatoDataSet2;
             // 
             // emailRecipientsTableAdapter
             // 
@@ -504,7 +504,7 @@ namespace ElroRix
             // assignmentsBindingSource
             // 
             this.assignmentsBindingSource.DataMember = "Assignments";
-            this.assignmentsBindingSource.DataSource = this.ixsaToDataSet2;
+            this.assignmentsBindingSource.DataSource = this.ixsatoDataSet2;
             // 
             // assignmentsTableAdapter
             // 
@@ -524,7 +524,7 @@ namespace ElroRix
             // applicationbindingSource
             // 
             this.applicationbindingSource.DataMember = "Application";
-            this.applicationbindingSource.DataSource = this.ixsaToDataSet2;
+            this.applicationbindingSource.DataSource = this.ixsatoDataSet2;
             // 
             // EmailReport
             // 
@@ -559,7 +559,7 @@ namespace ElroRix
             this.frmOptions.PerformLayout();
             this.frmDistribution.ResumeLayout(false);
             this.frmDistribution.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.ixsaToDataSet2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ixsatoDataSet2)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.emailRecipientsBindingSource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.assignmentsBindingSource)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.applicationbindingSource)).EndInit();
@@ -624,7 +624,7 @@ namespace ElroRix
         private Button cmdPreview;
         private CheckedListBox clbRecipients;
 
-        private ElroRix.IXSATODataSet2 ixsaToDataSet2;
+        private ElroRix.IXSATODataSet2 ixsatoDataSet2;
         private BindingSource emailRecipientsBindingSource;
         private ElroRix.IXSATODataSet2TableAdapters.EmailRecipientsTableAdapter emailRecipientsTableAdapter;
         private BindingSource assignmentsBindingSource;

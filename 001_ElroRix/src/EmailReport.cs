@@ -84,14 +84,14 @@ namespace ElroRix
                 // the account fields from it.
                 if (OptionDialog.RecipientsHaveChanged)
                 {
-                    this.emailRecipientsTableAdapter.Fill(this.ixsaToDataSet2.EmailRecipients);
+                    this.emailRecipientsTableAdapter.Fill(this.ixsatoDataSet2.EmailRecipients);
 
-                    clbRecipients.DataSource = ixsaToDataSet2.Tables["EmailRecipients"];
+                    clbRecipients.DataSource = ixsatoDataSet2.Tables["EmailRecipients"];
                     clbRecipients.DisplayMember = "RecipientName";
                     clbRecipients.ValueMember = "EmailRecipientID";
                 }
 
-                this.applicationTableAdapter.Fill(this.ixsaToDataSet2.Application);
+                this.applicationTableAdapter.Fill(this.ixsatoDataSet2.Application);
             }
             catch (Exception ex)
             {
@@ -121,13 +121,13 @@ namespace ElroRix
                 miEmailAccounts.Visible = OutlookApp == null;
 
                 // Load the Distribution List
-                this.emailRecipientsTableAdapter.Fill(this.ixsaToDataSet2.EmailRecipients);
+                this.emailRecipientsTableAdapter.Fill(this.ixsatoDataSet2.EmailRecipients);
                 
                 // Load the application table so that account settings can be displayed
-                this.applicationTableAdapter.Fill(this.ixsaToDataSet2.Application);
+                this.applicationTableAdapter.Fill(this.ixsatoDataSet2.Application);
 
                 // Bind the report recipient checkbox and enable if necessary
-                clbRecipients.DataSource = ixsaToDataSet2.EmailRecipients;
+                clbRecipients.DataSource = ixsatoDataSet2.EmailRecipients;
                 clbRecipients.DisplayMember = "RecipientName";
                 clbRecipients.ValueMember = "EmailRecipientID";
                 clbRecipients.Enabled = chkAdditionalRecipients.Checked;
@@ -542,19 +542,19 @@ namespace ElroRix
                 switch (smtptype)
                 {
                     case SMTPType.Gmail:
-                        CSEncryptDecrypt.DecryptString(this.ixsaToDataSet2.Application.Rows[0]["GmailPWD"].ToString(), ref strDecrypt);
-                        rv.GenerateEmail(cmbReports.SelectedIndex, ef, ToRecipients, CCRecipients, BCCRecipients, this.ixsaToDataSet2.Application.Rows[0]["GMailAccount"].ToString(), strDecrypt, smtptype, this.ixsaToDataSet2.Application.Rows[0]["FromName"].ToString());
+                        CSEncryptDecrypt.DecryptString(this.ixsatoDataSet2.Application.Rows[0]["GmailPWD"].ToString(), ref strDecrypt);
+                        rv.GenerateEmail(cmbReports.SelectedIndex, ef, ToRecipients, CCRecipients, BCCRecipients, this.ixsatoDataSet2.Application.Rows[0]["GMailAccount"].ToString(), strDecrypt, smtptype, this.ixsatoDataSet2.Application.Rows[0]["FromName"].ToString());
                         break;
 
                     case SMTPType.Hotmail:
-                        CSEncryptDecrypt.DecryptString(this.ixsaToDataSet2.Application.Rows[0]["HotmailPWD"].ToString(), ref strDecrypt);
-                        rv.GenerateEmail(cmbReports.SelectedIndex, ef, ToRecipients, CCRecipients, BCCRecipients, this.ixsaToDataSet2.Application.Rows[0]["HotmailAccount"].ToString(), strDecrypt, smtptype, this.ixsaToDataSet2.Application.Rows[0]["FromName"].ToString());
+                        CSEncryptDecrypt.DecryptString(this.ixsatoDataSet2.Application.Rows[0]["HotmailPWD"].ToString(), ref strDecrypt);
+                        rv.GenerateEmail(cmbReports.SelectedIndex, ef, ToRecipients, CCRecipients, BCCRecipients, this.ixsatoDataSet2.Application.Rows[0]["HotmailAccount"].ToString(), strDecrypt, smtptype, this.ixsatoDataSet2.Application.Rows[0]["FromName"].ToString());
                         break;
 
                     case SMTPType.Yahoo:
                     case SMTPType.YahooPlus:
-                        CSEncryptDecrypt.DecryptString(this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"].ToString(), ref strDecrypt);
-                        rv.GenerateEmail(cmbReports.SelectedIndex, ef, ToRecipients, CCRecipients, BCCRecipients, this.ixsaToDataSet2.Application.Rows[0]["YahooAccount"].ToString(), strDecrypt,smtptype, this.ixsaToDataSet2.Application.Rows[0]["FromName"].ToString());
+                        CSEncryptDecrypt.DecryptString(this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"].ToString(), ref strDecrypt);
+                        rv.GenerateEmail(cmbReports.SelectedIndex, ef, ToRecipients, CCRecipients, BCCRecipients, this.ixsatoDataSet2.Application.Rows[0]["YahooAccount"].ToString(), strDecrypt,smtptype, this.ixsatoDataSet2.Application.Rows[0]["FromName"].ToString());
                         break;
                 }
 
@@ -658,10 +658,10 @@ namespace ElroRix
                     this.assignmentsTableAdapter.Connection.ConnectionString = this.ConnectionString;
                     // Fill takes an Int16 here. The explicit cast does not check range, so
                     // department numbers must fit in a short; 40000 would become -25536.
-                    this.assignmentsTableAdapter.Fill(this.ixsaToDataSet2.Assignments,(Int16)this.currentDept);
+                    this.assignmentsTableAdapter.Fill(this.ixsatoDataSet2.Assignments,(Int16)this.currentDept);
 
                     // Bind the Assignments checkbox
-                    clbAssignments.DataSource = ixsaToDataSet2.Assignments;
+                    clbAssignments.DataSource = ixsatoDataSet2.Assignments;
                     clbAssignments.DisplayMember = "Assignment";
                     clbAssignments.ValueMember = "Assignment";
                 }
@@ -714,14 +714,14 @@ namespace ElroRix
                 string output = "";
                 CSEncryptDecrypt.EncryptString("WeHoldTheseTruths", ref output);
 
-                this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"] = output;
-                this.applicationTableAdapter.Update(this.ixsaToDataSet2.Application);
+                this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"] = output;
+                this.applicationTableAdapter.Update(this.ixsatoDataSet2.Application);
 
                 MessageBox.Show("Encrypted String: " + output);
-                this.ixsaToDataSet2.Application.AcceptChanges();
+                this.ixsatoDataSet2.Application.AcceptChanges();
 
                 string outputdecrypt = "";
-                string cypher = this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"].ToString();
+                string cypher = this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"].ToString();
 
                 CSEncryptDecrypt.DecryptString(cypher, ref outputdecrypt);
                 MessageBox.Show("Decrypted String: " + outputdecrypt);
@@ -953,7 +953,7 @@ namespace ElroRix
             {
                 // CopySender is read as text and converted. A DBNull value becomes an empty
                 // string, Convert.ToInt32 throws FormatException, and the method returns false.
-                CopySender cs = (CopySender)Convert.ToInt32(this.ixsaToDataSet2.Application.Rows[0]["CopySender"].ToString());
+                CopySender cs = (CopySender)Convert.ToInt32(this.ixsatoDataSet2.Application.Rows[0]["CopySender"].ToString());
 
                 if (clbEmployeeRecipients.CheckedItems.Count > 0)
                 {
@@ -1031,16 +1031,16 @@ namespace ElroRix
                     {
                         case CopySender.DoNotCopy: break;
                         case CopySender.CCSender:
-                            CCRecipients = this.ixsaToDataSet2.Application.Rows[0][AccountField].ToString();
+                            CCRecipients = this.ixsatoDataSet2.Application.Rows[0][AccountField].ToString();
                             break;
                         case CopySender.BCCSender:
                             if (BCCRecipients.Length > 0)
                             {
-                                BCCRecipients += (OutlookApp == null ? "," : ";") + this.ixsaToDataSet2.Application.Rows[0][AccountField].ToString();
+                                BCCRecipients += (OutlookApp == null ? "," : ";") + this.ixsatoDataSet2.Application.Rows[0][AccountField].ToString();
                             }
                             else
                             {
-                                BCCRecipients = this.ixsaToDataSet2.Application.Rows[0][AccountField].ToString();
+                                BCCRecipients = this.ixsatoDataSet2.Application.Rows[0][AccountField].ToString();
                             }
                             break;
                         // The sender goes in To and all earlier To addresses move to BCC. With To
@@ -1055,7 +1055,7 @@ namespace ElroRix
                             {
                                 BCCRecipients = ToRecipients;
                             }
-                            ToRecipients = this.ixsaToDataSet2.Application.Rows[0][AccountField].ToString();
+                            ToRecipients = this.ixsatoDataSet2.Application.Rows[0][AccountField].ToString();
                             break;
                     }
                 }
@@ -1089,7 +1089,7 @@ namespace ElroRix
 
             try
             {
-                CopySender cs = (CopySender)Convert.ToInt32(this.ixsaToDataSet2.Application.Rows[0]["CopySender"].ToString());
+                CopySender cs = (CopySender)Convert.ToInt32(this.ixsatoDataSet2.Application.Rows[0]["CopySender"].ToString());
 
                 if (clbEmployeeRecipients.CheckedItems.Count > 0)
                 {
@@ -1260,21 +1260,21 @@ namespace ElroRix
                         case CopySender.ToSenderBCCRecipients:
                             if (CCRecipients.Length > 0)
                             {
-                                CCRecipients += (OutlookApp == null ? "," : ";") + this.ixsaToDataSet2.Application.Rows[0][AccountField].ToString();
+                                CCRecipients += (OutlookApp == null ? "," : ";") + this.ixsatoDataSet2.Application.Rows[0][AccountField].ToString();
                             }
                             else
                             {
-                                CCRecipients = this.ixsaToDataSet2.Application.Rows[0][AccountField].ToString();
+                                CCRecipients = this.ixsatoDataSet2.Application.Rows[0][AccountField].ToString();
                             }
                             break;
                         case CopySender.BCCSender:
                             if (BCCRecipients.Length > 0)
                             {
-                                BCCRecipients += (OutlookApp == null ? "," : ";") + this.ixsaToDataSet2.Application.Rows[0][AccountField].ToString();
+                                BCCRecipients += (OutlookApp == null ? "," : ";") + this.ixsatoDataSet2.Application.Rows[0][AccountField].ToString();
                             }
                             else
                             {
-                                BCCRecipients = this.ixsaToDataSet2.Application.Rows[0][AccountField].ToString();
+                                BCCRecipients = this.ixsatoDataSet2.Application.Rows[0][AccountField].ToString();
                             }
                             break;
                     }
@@ -1443,7 +1443,7 @@ namespace ElroRix
                                         // after the first employee that has data. Any later
                                         // employees, and the missing-data message, are skipped.
                                         // Any other value previews each employee in turn.
-                                        if (this.ixsaToDataSet2.Application.Rows[0]["ReportPreview"].ToString() == "1")
+                                        if (this.ixsatoDataSet2.Application.Rows[0]["ReportPreview"].ToString() == "1")
                                         {
                                             return;
                                         }
@@ -1729,8 +1729,8 @@ namespace ElroRix
                 AS.ShowDialog();
 
                 // now reload the application table
-                this.ixsaToDataSet2.Application.Clear();
-                this.applicationTableAdapter.Fill(this.ixsaToDataSet2.Application);
+                this.ixsatoDataSet2.Application.Clear();
+                this.applicationTableAdapter.Fill(this.ixsatoDataSet2.Application);
 
                 // Load the application table so that account settings can be displayed
                 BindEmailAccounts();
@@ -2073,7 +2073,7 @@ namespace ElroRix
 
                 // Gmail Account
                 //
-                if (this.ixsaToDataSet2.Application.Rows[0]["GmailAccount"].ToString().Length > 0 && this.ixsaToDataSet2.Application.Rows[0]["GmailPWD"].ToString().Length > 0)
+                if (this.ixsatoDataSet2.Application.Rows[0]["GmailAccount"].ToString().Length > 0 && this.ixsatoDataSet2.Application.Rows[0]["GmailPWD"].ToString().Length > 0)
                 {
                     // An account is listed only when both its name and its password are stored.
                     // These numbers are cast to SMTPType in cmdSend_Click and GetAccountField.
@@ -2082,14 +2082,14 @@ namespace ElroRix
 
                 // Hotmail Account
                 //
-                if (this.ixsaToDataSet2.Application.Rows[0]["HotmailAccount"].ToString().Length > 0 && this.ixsaToDataSet2.Application.Rows[0]["HotmailPWD"].ToString().Length > 0)
+                if (this.ixsatoDataSet2.Application.Rows[0]["HotmailAccount"].ToString().Length > 0 && this.ixsatoDataSet2.Application.Rows[0]["HotmailPWD"].ToString().Length > 0)
                 {
                     DT.Rows.Add(2, "Hotmail");
                 }
 
                 // Yahoo! Mail Account and not Yahoo! Plus
                 //
-                if (this.ixsaToDataSet2.Application.Rows[0]["YahooAccount"].ToString().Length > 0 && this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"].ToString().Length > 0 && this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"] != null && (bool)this.ixsaToDataSet2.Application.Rows[0]["IsYahooPlus"] == false)
+                if (this.ixsatoDataSet2.Application.Rows[0]["YahooAccount"].ToString().Length > 0 && this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"].ToString().Length > 0 && this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"] != null && (bool)this.ixsatoDataSet2.Application.Rows[0]["IsYahooPlus"] == false)
                 {
                     // IsYahooPlus is unboxed as bool, so it must hold a value. It selects exactly
                     // one of the two Yahoo entries.
@@ -2098,7 +2098,7 @@ namespace ElroRix
 
                 // Yahoo! Mail Plus Account
                 //
-                if (this.ixsaToDataSet2.Application.Rows[0]["YahooAccount"].ToString().Length > 0 && this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"].ToString().Length > 0 && this.ixsaToDataSet2.Application.Rows[0]["YahooPWD"] != null && (bool)this.ixsaToDataSet2.Application.Rows[0]["IsYahooPlus"] == true)
+                if (this.ixsatoDataSet2.Application.Rows[0]["YahooAccount"].ToString().Length > 0 && this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"].ToString().Length > 0 && this.ixsatoDataSet2.Application.Rows[0]["YahooPWD"] != null && (bool)this.ixsatoDataSet2.Application.Rows[0]["IsYahooPlus"] == true)
                 {
                     DT.Rows.Add(4, "Yahoo! Mail Plus");
                 }

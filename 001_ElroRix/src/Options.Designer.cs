@@ -34,7 +34,7 @@ namespace ElroRix
             this.colRecipientName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colEmailAddress = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.colBCC = new System.Windows.Forms.DataGridViewCheckBoxColumn();
-            this.ixsaToDataSet2 = new ElroRix.IXSATODataSet2();
+            this.ixsatoDataSet2 = new ElroRix.IXSATODataSet2();
             this.frmSettings = new System.Windows.Forms.GroupBox();
             this.lblCopySender = new System.Windows.Forms.Label();
             this.cmbCopySender = new System.Windows.Forms.ComboBox();
@@ -49,7 +49,7 @@ namespace ElroRix
             this.tableAdapterManager = new ElroRix.IXSATODataSet2TableAdapters.TableAdapterManager();
             this.frmRecipients.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvRecipients)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.ixsaToDataSet2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ixsatoDataSet2)).BeginInit();
             this.frmSettings.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.applicationBindingSource)).BeginInit();
             this.SuspendLayout();
@@ -96,9 +96,9 @@ namespace ElroRix
             this.colBCC.Name = "colBCC";
             this.colBCC.Width = 50;
             // 
-            // ixsaToDataSet2
+            // ixsatoDataSet2
             // 
-            this.ixsaToDataSet2.DataSetName = "IXSATODataSet2";
+            this.ixsatoDataSet2.DataSetName = "IXSATODataSet2";
             // 
             // frmSettings
             // 
@@ -181,7 +181,7 @@ namespace ElroRix
             // applicationBindingSource
             // 
             this.applicationBindingSource.DataMember = "Application";
-            this.applicationBindingSource.DataSource = this.ixsaToDataSet2;
+            this.applicationBindingSource.DataSource = this.ixsatoDataSet2;
             // 
             // emailRecipientsTableAdapter
             // 
@@ -216,7 +216,7 @@ namespace ElroRix
             this.Load += new System.EventHandler(this.Options_Load);
             this.frmRecipients.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dgvRecipients)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.ixsaToDataSet2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ixsatoDataSet2)).EndInit();
             this.frmSettings.ResumeLayout(false);
             this.frmSettings.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.applicationBindingSource)).EndInit();
@@ -230,7 +230,7 @@ namespace ElroRix
         private System.Windows.Forms.DataGridViewTextBoxColumn colRecipientName;
         private System.Windows.Forms.DataGridViewTextBoxColumn colEmailAddress;
         private System.Windows.Forms.DataGridViewCheckBoxColumn colBCC;
-        private ElroRix.IXSATODataSet2 ixsaToDataSet2;
+        private ElroRix.IXSATODataSet2 ixsatoDataSet2;
         private System.Windows.Forms.GroupBox frmSettings;
         private System.Windows.Forms.Label lblCopySender;
         private System.Windows.Forms.ComboBox cmbCopySender;

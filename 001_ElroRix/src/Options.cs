@@ -29,11 +29,11 @@ namespace ElroRix
             {
                 this.emailRecipientsTableAdapter.Connection.ConnectionString = this.ConnectionString;
                 this.applicationTableAdapter.Connection.ConnectionString = this.ConnectionString;
-                this.emailRecipientsTableAdapter.Fill(this.ixsaToDataSet2.EmailRecipients);
-                this.applicationTableAdapter.Fill(this.ixsaToDataSet2.Application);
+                this.emailRecipientsTableAdapter.Fill(this.ixsatoDataSet2.EmailRecipients);
+                this.applicationTableAdapter.Fill(this.ixsatoDataSet2.Application);
 
                 // The grid is unbound: each grid row keeps the recipient row it shows in its Tag.
-                foreach (DataRow row in this.ixsaToDataSet2.EmailRecipients.Rows)
+                foreach (DataRow row in this.ixsatoDataSet2.EmailRecipients.Rows)
                 {
                     this.dgvRecipients.Rows[this.dgvRecipients.Rows.Add(row["RecipientName"], row["EmailAddress"], row["BCC"])].Tag = row;
                 }
@@ -66,7 +66,7 @@ namespace ElroRix
                 this.cmbEmailFormat.DataSource = DT;
                 this.cmbEmailFormat.DataBindings.Add("SelectedValue", this.applicationBindingSource, "DefaultEmailFormat", true);
 
-                this.chkPreviewFirst.Checked = this.ixsaToDataSet2.Application.Rows[0]["ReportPreview"].ToString() == "1";
+                this.chkPreviewFirst.Checked = this.ixsatoDataSet2.Application.Rows[0]["ReportPreview"].ToString() == "1";
             }
             catch (Exception ex)
             {
@@ -91,8 +91,8 @@ namespace ElroRix
                     DataRow row = gridRow.Tag as DataRow;
                     if (row == null)
                     {
-                        row = this.ixsaToDataSet2.EmailRecipients.NewRow();
-                        this.ixsaToDataSet2.EmailRecipients.Rows.Add(row);
+                        row = this.ixsatoDataSet2.EmailRecipients.NewRow();
+                        this.ixsatoDataSet2.EmailRecipients.Rows.Add(row);
                     }
                     // Only changed values are written, so that an unchanged recipient is not saved.
                     foreach (DataGridViewCell cell in gridRow.Cells)
@@ -105,18 +105,18 @@ namespace ElroRix
                     kept.Add(row);
                 }
                 // The recipients whose rows the user deleted from the grid.
-                foreach (DataRow row in this.ixsaToDataSet2.EmailRecipients.Select())
+                foreach (DataRow row in this.ixsatoDataSet2.EmailRecipients.Select())
                 {
                     if (!kept.Contains(row))
                     {
                         row.Delete();
                     }
                 }
-                this.ixsaToDataSet2.Application.Rows[0]["ReportPreview"] = this.chkPreviewFirst.Checked ? "1" : "0";
+                this.ixsatoDataSet2.Application.Rows[0]["ReportPreview"] = this.chkPreviewFirst.Checked ? "1" : "0";
                 this.applicationBindingSource.EndEdit();
 
-                this.RecipientsHaveChanged = this.ixsaToDataSet2.EmailRecipients.GetChanges() != null;
-                this.tableAdapterManager.UpdateAll(this.ixsaToDataSet2);
+                this.RecipientsHaveChanged = this.ixsatoDataSet2.EmailRecipients.GetChanges() != null;
+                this.tableAdapterManager.UpdateAll(this.ixsatoDataSet2);
                 this.Close();
             }
             catch (Exception ex)
