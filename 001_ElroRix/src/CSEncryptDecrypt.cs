@@ -81,7 +81,6 @@ namespace ElroRix
             //A 64 bit key and IV is required for this provider.
             //Set secret key For DES algorithm.
             DES.Mode = CipherMode.CBC;
-            KeySizes[] tmpKey = DES.LegalKeySizes;
             DES.Key = ASCIIEncoding.ASCII.GetBytes(key);
             DES.IV = ASCIIEncoding.ASCII.GetBytes(key);
             DES.Padding = System.Security.Cryptography.PaddingMode.Zeros;

@@ -470,7 +470,7 @@ namespace ElroRix
 
                 dbEngine = new dao.DBEngine();
                 db = dbEngine.OpenDatabase(dbPath, false, false, Type.Missing);
-                qdf = (dao.QueryDef)db.CreateQueryDef("DptTimexTab", SQLString);
+                qdf = db.CreateQueryDef("DptTimexTab", SQLString);
                 db.Close();
                 return true;
             }
@@ -517,7 +517,7 @@ namespace ElroRix
 
                 dbEngine = new dao.DBEngine();
                 db = dbEngine.OpenDatabase(dbPath, false, false, Type.Missing);
-                qdf = (dao.QueryDef)db.CreateQueryDef("DeptxTabUnionJoin", SQLString);
+                qdf = db.CreateQueryDef("DeptxTabUnionJoin", SQLString);
                 qdf.SQL = " " + qdf.SQL;
                 db.Close();
                 return true;
