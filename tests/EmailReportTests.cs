@@ -92,6 +92,26 @@ namespace Tests
         }
 
         [Fact]
+        public void StartWithoutAnInstallationShowsTheNoticeAndStaysOpen()
+        {
+            using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.CreateSubKey("SOFTWARE\\Mellarex International\\IXSATO"))
+            {
+                rk.DeleteValue("InstallDir", false);
+            }
+            EmailReport form = null;
+            List<string> seen = Ui.Answering(() =>
+            {
+                form = new EmailReport();
+                form.Show();
+                Ui.WaitFor(() => !Ui.Get<BackgroundWorker>(form, "bwDepts").IsBusy && !Ui.Get<BackgroundWorker>(form, "bwEmployees").IsBusy);
+            });
+            Assert.StartsWith(": Unable to determine the IXSATO application installation directory.", seen[0]);
+            Assert.Contains(form, Ui.OpenForms());
+            Assert.Empty(Ui.Get<ListBox>(form, "lstDepts").Items);
+            form.Close();
+        }
+
+        [Fact]
         public void EmployeeRecipientSelectorChecksWhatItsQueryPicks()
         {
             string dir;

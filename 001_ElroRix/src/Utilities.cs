@@ -47,7 +47,8 @@ namespace ElroRix
         {
             get
             {
-                if (InstallationDirectory.Trim().Substring(InstallationDirectory.Length - 1, 1) != "\\")
+                if (InstallationDirectory.Length > 0 &&
+                    InstallationDirectory.Trim().Substring(InstallationDirectory.Length - 1, 1) != "\\")
                 {
                     InstallationDirectory += "\\";
                 }
