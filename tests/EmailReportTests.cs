@@ -102,8 +102,9 @@ namespace Tests
             List<string> seen = Ui.Answering(() =>
             {
                 form = new EmailReport();
+                // The department worker's message is answered before Show: Mono can hang with two threads' message boxes open.
+                Ui.WaitFor(() => Ui.Get<ListBox>(form, "lstDepts").DataSource != null);
                 form.Show();
-                Ui.WaitFor(() => !Ui.Get<BackgroundWorker>(form, "bwDepts").IsBusy && !Ui.Get<BackgroundWorker>(form, "bwEmployees").IsBusy);
             });
             Assert.StartsWith(": Unable to determine the IXSATO application installation directory.", seen[0]);
             Assert.Contains(form, Ui.OpenForms());
